@@ -1,0 +1,14 @@
+using System;
+
+public class ShopEventArgs : EventArgs
+{
+	public ShopItem[] Items;
+
+	public string OfferwallPid;
+
+	public ShopEventArgs(ShopItem[] items, string offerwallPid = null)
+	{
+		Items = items;
+		OfferwallPid = offerwallPid;
+	}
+}
