@@ -144,7 +144,7 @@ public static class Avatars {
 	}
 
 	// Unlocks
-	public static void SetUnlocks(int[] idxs) {
+	public static void SetUnlocks(params int[] idxs) {
 		for (int i = 0; i < idxs.Length; i++) {
 			Unlocks.Set(idxs[i], true);
 		}

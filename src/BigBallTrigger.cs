@@ -1,5 +1,5 @@
 using UnityEngine;
-using CC = Crystal.AudCat;
+using CA = Crystal.AudCat;
 using CL = Crystal.LogCat;
 using CP = Crystal.PropScale;
 using CU = Crystal.Util;
@@ -98,7 +98,7 @@ public class BigBallTrigger : Trigger
             GameObject neat = Instantiate(Vfx.PfbBigBallHit, Contact.point, Quaternion.LookRotation(-Contact.normal));
             neat.transform.SetParent(transform);
 
-            CW.Play(CC.Sfx, AudioSrc, Clip);
+            CW.Play(CA.Sfx, AudioSrc, Clip);
 
             ScaleAnim.Play(1);
 

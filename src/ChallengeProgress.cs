@@ -29,7 +29,7 @@ public class ChallengeProgress : MonoBehaviour {
 
 	private void OnChallenge(ChallengeEventArgs e) {
 		// Only a challenge start changes the shown level.
-		if (e.Type == ChallengeType.Start) {
+		if (e.Type == Chal.Start) {
 			Refresh();
 		}
 	}

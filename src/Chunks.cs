@@ -22,7 +22,7 @@ public class CC // Chunk collection
 /// </summary>
 public class CL // Chunk list
 {    
-    public CL(bool milestone, CC[] chunks)
+    public CL(bool milestone, params CC[] chunks)
     {
         // Set values
         Milestone = milestone;

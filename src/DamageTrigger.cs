@@ -1,6 +1,6 @@
 using UnityEngine;
 using CU = Crystal.Util;
-using CL = Crystal.LogCat;
+using LC = Crystal.LogCat;
 using CX = Crystal.LogWrap;
 
 using PST = UnityEngine.ParticleSystemShapeType;
@@ -170,7 +170,7 @@ public class DamageTrigger : ReviveTrigger
 
                 if (CX.DbgGame && c != null)
                 {
-                    CX cx = new CX(CL.Game);
+                    CX cx = new CX(LC.Game);
                     cx.AppendFormat("Impulse applied from {0} to {1}", name, obj.name);
                     foreach(ContactPoint contact in c.contacts)
                     {

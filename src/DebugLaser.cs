@@ -26,7 +26,7 @@ public class DebugLaser : MonoBehaviour {
 		// the ray, not the hit point.
 		var lineDist = Vector3.Distance( lineStart, lineEnd );
 		RaycastHit hit;
-		if( Physics.Raycast( ray, out hit, 30f, Layers.GetLayerMask( Layer.Water ) ) ){
+		if( Physics.Raycast( ray, out hit, 30f, Layers.GetLayerMask( Layers.Water ) ) ){
 			lineEnd = hit.point;
 		}
 
@@ -42,7 +42,7 @@ public class DebugLaser : MonoBehaviour {
 			elapsed += Time.deltaTime;
 		}
 		// Uses the hit point, which stays default when the raycast missed.
-		if( Physics.OverlapSphere( hit.point, 1f, Layers.GetLayerMask( Layer.Player ) ).Length > 0 ){
+		if( Physics.OverlapSphere( hit.point, 1f, Layers.GetLayerMask( Layers.Player ) ).Length > 0 ){
 			TfmPlayer.GetComponent<Rigidbody>().AddForce( Vector3.up * 250f, ForceMode.Impulse );
 			Debug.Log( "Hit the player" );
 		}

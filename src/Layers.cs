@@ -2,12 +2,14 @@ using UnityEngine;
 
 public static class Layers {
 	
+	public const int Water 			= 4;	// Unity's built-in layer
 	public const int Environment 	= 8;
 	public const int Obstacle 		= 9;
 	public const int Player 		= 10;
 	public const int Trigger 		= 11;
 	public const int Foe 			= 12;
 	public const int Boulder        = 13;
+	public const int FX 			= 14;
 
 	// Used for object raycasting passthrough
 	public static int GetLayerMask (int layerId) {

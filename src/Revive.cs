@@ -137,7 +137,7 @@ public class Revive : MonoBehaviour
 	{
 		// Challenge mode allows a revive only while the challenge is still incomplete, and modes
 		// not listed never allow one.
-		return Settings.Mode == GameMode.Normal ||
+		return Settings.Mode == GameMode.Endless ||
 		       Settings.Mode == GameMode.Scream ||
 		       (Settings.Mode == GameMode.Challenge && !Challenge.Completed);
 	}

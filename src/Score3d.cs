@@ -37,7 +37,7 @@ public class Score3d : MonoBehaviour
 		float distance = 20;
 		Ray ray = new Ray(new Vector3(x, distance, 0), new Vector3(0, -1, 0));
 		RaycastHit rcHit;
-		if (Physics.Raycast(ray, out rcHit, distance, Layers.GetLayerMask(Layer.FX)))
+		if (Physics.Raycast(ray, out rcHit, distance, Layers.GetLayerMask(Layers.FX)))
 		{
 			transform.position = new Vector3(transform.position.x, rcHit.point.y, transform.position.z);
 		}

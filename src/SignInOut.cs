@@ -3,7 +3,6 @@ using IEnumerator = System.Collections.IEnumerator;
 using UnityEngine;
 using UnityEngine.UI;
 using LocText = Crystal.LocText;
-using Strings = Crystal.Strings;
 
 public class SignInOut : MonoBehaviour
 {

@@ -388,7 +388,7 @@ public static class SocialManager
 		}
 	}
 
-	public static void ReportAchievement(string achievementID, double progress, bool convertToPercent)
+	public static void ReportAchievement(string achievementID, double progress, bool convertToPercent = false)
 	{
 		if (convertToPercent)
 		{

@@ -18,7 +18,7 @@ namespace Crystal {
         public static bool MuteSfx;
 
         public static AudioSource AddSource( GameObject obj, AudioMixerGroup mixGroup = null,
-            float minDist = 1f, float maxDist = 500f, float spatialBlend = 0f, float vol = 1f,
+            float minDist = 1f, float maxDist = 500f, float spatialBlend = 0f, float volume = 1f,
             float doppler = 1f ) {
             AudioSource src = obj.AddComponent<AudioSource>();
             src.playOnAwake = false;
@@ -27,7 +27,7 @@ namespace Crystal {
             src.maxDistance = maxDist;
             src.rolloffMode = AudioRolloffMode.Linear;
             src.spatialBlend = spatialBlend;
-            src.volume = vol;
+            src.volume = volume;
             src.dopplerLevel = doppler;
             return src;
         }

@@ -103,14 +103,14 @@ namespace Crystal
             Refresh ();
         }
 
-		public void SetVars (object[] vars)
+		public void SetVars (params object[] vars)
 		{
 			TxtVars = vars;
 
 			Refresh ();
 		}
 
-		public void SetKeyVars (string key, object[] vars)
+		public void SetKeyVars (string key, params object[] vars)
 		{
 			Key = key;
 			TxtVars = vars;
@@ -118,7 +118,7 @@ namespace Crystal
 			Refresh ();
 		}
 
-		public void SupportRightToLeft (bool on)
+		public void SupportRightToLeft (bool on = true)
         {
             UseRightToLeft = on;
         }

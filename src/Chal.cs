@@ -1,0 +1,9 @@
+/// <summary>
+/// Stage of a challenge, sent with challenge events.
+/// </summary>
+public enum Chal
+{
+	Start,
+	Complete,
+	End
+}

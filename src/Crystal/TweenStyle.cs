@@ -1,0 +1,14 @@
+namespace Crystal
+{
+	/// <summary>
+	/// Kind of tween, for log text.
+	/// </summary>
+	public enum TweenStyle
+	{
+		Alpha,
+		Color,
+		Pos,
+		Rot,
+		Scale
+	}
+}

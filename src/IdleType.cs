@@ -1,0 +1,8 @@
+/// <summary>
+/// Idle animation, cast to int for the Animator parameter.
+/// </summary>
+public enum IdleType
+{
+	Normal,
+	Uneasy
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Image shown for an incentive.
+/// </summary>
+public enum IncentImg
+{
+	Coin,
+	Gift,
+	Video
+}

@@ -1,0 +1,32 @@
+// Stand-in for Unity's UnityEngine.Bounds: an axis-aligned box from a centre and a size.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 extents;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			this.center = center;
+			this.extents = size * 0.5f;
+		}
+
+		public Vector3 size
+		{
+			get { return extents * 2f; }
+			set { extents = value * 0.5f; }
+		}
+
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+
+		public override string ToString()
+		{
+			return string.Format("Center: {0}, Extents: {1}", center, extents);
+		}
+	}
+}

@@ -1,0 +1,34 @@
+// Stand-in for Unity's UnityEngine.Ray: an origin and a unit direction.
+using System;
+
+namespace UnityEngine
+{
+	public struct Ray
+	{
+		private Vector3 m_Direction;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			this.origin = origin;
+			m_Direction = direction.normalized;
+		}
+
+		public Vector3 origin { get; set; }
+
+		public Vector3 direction
+		{
+			get { return m_Direction; }
+			set { m_Direction = value.normalized; }
+		}
+
+		public Vector3 GetPoint(float distance)
+		{
+			return origin + m_Direction * distance;
+		}
+
+		public override string ToString()
+		{
+			return string.Format("Origin: {0}, Dir: {1}", origin, direction);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity's UnityEngine.RaycastHit: the contact a raycast reports (point, normal, distance).
+using System;
+
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+		public float distance { get; set; }
+	}
+}
