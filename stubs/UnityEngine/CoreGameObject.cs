@@ -79,6 +79,7 @@ namespace UnityEngine
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.Owner = this;
+			EngineHost.FillSerialized(c);
 			Components.Add(c);
 			EngineHost.Attached(c);
 			return c;

@@ -330,6 +330,28 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>As Unity's serializer leaves them: serialized strings, arrays, lists and serializable classes are never null.</summary>
+		internal static void FillSerialized(object obj)
+		{
+			for (Type t = obj.GetType(); t != null && !IsEngineType(t); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(All))
+				{
+					if (f.IsStatic || f.IsInitOnly || f.GetValue(obj) != null || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) { continue; }
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) { f.SetValue(obj, ""); }
+					else if (ft.IsArray) { f.SetValue(obj, Array.CreateInstance(ft.GetElementType(), 0)); }
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(obj, Activator.CreateInstance(ft)); }
+					else if (!ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+						&& ((ft.Attributes & TypeAttributes.Serializable) != 0 || typeof(Events.UnityEventBase).IsAssignableFrom(ft))
+						&& ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						f.SetValue(obj, Activator.CreateInstance(ft));
+					}
+				}
+			}
+		}
+
 		private static bool IsEngineType(Type t) { return t.Assembly == typeof(Object).Assembly; }
 
 		private static readonly HashSet<string> EngineFields = new HashSet<string>
