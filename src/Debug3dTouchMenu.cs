@@ -46,6 +46,7 @@ public class Debug3dTouchMenu : BackMenu {
 	}
 
 	public void ClkSlider () {
+		PlayerControl.RunPressure = SldThreshold.value;
 		SetThresholdText();
 	}
 

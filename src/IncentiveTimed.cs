@@ -40,7 +40,7 @@ public class IncentiveTimed : Incentive
     protected static DateTime GetLastActivation(string key)
     {
         return PlayerPrefs.HasKey(key)
-            ? DateTime.Parse(Crypto.DecryptString(PlayerPrefs.GetString(key)))
+            ? DateTime.Parse(Crypto.DecryptString(PlayerPrefs.GetString(key)), null, System.Globalization.DateTimeStyles.AdjustToUniversal)
             : new DateTime(0);
     }
 }

@@ -18,15 +18,14 @@ public class ObstacleLoop : Obstacle
 	protected override void Awake()
 	{
 		base.Awake();
-		// When Curve is null, the zero CycleTime check is skipped, and a CycleTime of 0 makes the
-		// later phase math divide by zero.
+		// A CycleTime of 0 would make the later phase math divide by zero.
 		CycleTime = Difficulty.RandLow(CycleMin, CycleMax);
 		if (Curve == null)
 		{
 			Crystal.LogWrap.LogErrorFormat("No curve linked on {0} - overridden to linear curve", base.name);
 			Curve = (Crystal.TweenCurve)Crystal.Util.LoadResourceSO("Curves/LoopLinear");
 		}
-		else if (CycleTime == 0f)
+		if (CycleTime == 0f)
 		{
 			Crystal.LogWrap.LogErrorFormat("Cycle time of 0 detected on {0} - overridden to 3", base.name);
 			CycleTime = 3f;

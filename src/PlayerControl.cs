@@ -18,7 +18,7 @@ public class PlayerControl : MonoBehaviour
     private Animator Anim;
     private int HashRunning;
 
-    public static float RunPressure { get; private set; }
+    public static float RunPressure { get; set; }
 
     /// <summary>
     /// Must be called before Update reads RunPressure, otherwise the threshold stays 0 and pressure

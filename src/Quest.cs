@@ -29,6 +29,8 @@ public class Quest : IncentiveTimed
         LocIncentive.SetVars(QuestTracker.Status);
 
         GetComponentInChildren<IncentiveImg>().Set(IncentImg.Coin);
+
+        LastActivation = GetLastActivation(KeyLastActivation);
     }
 
     void Start()

@@ -48,6 +48,7 @@ public static class ResourceNames
 	/// </summary>
 	public static void Preload(ThemeRsc theme)
 	{
+		Cache.Clear();
 		// Iterating over the enum includes None, so "Chunks/None" is also requested.
 		foreach (ChunkRsc i in System.Enum.GetValues(typeof(ChunkRsc)))
 		{

@@ -88,11 +88,11 @@ public class Score : MonoBehaviour
 				// Versus is saved under its own key but reported to the endless leaderboard.
 				if (Settings.Mode == GameMode.Scream)
 				{
-					SocialManager.ReportLeaderboard("YOUR_SCREAM_LEADERBOARD_ID", ScoreRounded);
+					SocialManager.ReportLeaderboard("LEADERBOARD_ID_SCREAM", ScoreRounded);
 				}
 				else
 				{
-					SocialManager.ReportLeaderboard("YOUR_ENDLESS_LEADERBOARD_ID", ScoreRounded);
+					SocialManager.ReportLeaderboard("LEADERBOARD_ID_ENDLESS", ScoreRounded);
 				}
 			}
 

@@ -18,8 +18,8 @@ public class Scream : MonoBehaviour
 	private static float Volume;
 	private static float Sensitivity = 1.0f;
 	private const float BaseSensitivity = 1.0f;
-	private const float ThresholdSlow = 0.05f;
-	private const float ThresholdNormal = 0.01f;
+	private const float ThresholdSlow = 0.01f;
+	private const float ThresholdNormal = 0.05f;
 	
 	private float Counter;
 	/// <summary>

@@ -27,6 +27,7 @@ public class SelectableFx : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 		{
 			IsDown = true;
 			ShiftIcon(IsDown);
+			PlaySfx(IsDown);
 		}
 	}
 

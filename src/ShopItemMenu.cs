@@ -44,6 +44,21 @@ public class ShopItemMenu : MonoBehaviour
         MgrShop = GameObject.FindWithTag("Shop").GetComponent<Shop>();
     }
 
+    private void OnEnable()
+    {
+        EventManager.OnPurchased += OnPurchased;
+    }
+
+    private void OnDisable()
+    {
+        EventManager.OnPurchased -= OnPurchased;
+    }
+
+    private void OnPurchased(PurchasedEventArgs e)
+    {
+        Set(Item);
+    }
+
     public void Set(ShopItem item)
     {
         Item = item;

@@ -16,7 +16,7 @@ public static class SocialManager
 	{
 		get
 		{
-			return UnityEngine.Social.localUser.authenticated;
+			return UnityEngine.Social.localUser.authenticated && GetAutoSignIn();
 		}
 	}
 
@@ -123,8 +123,8 @@ public static class SocialManager
 
 	public static void Signout()
 	{
-		// Only the stored preference and the event change here; the platform session is not ended
-		// by this method.
+		// The platform session is not ended here; turning the stored preference off is what makes
+		// IsAuth read false.
 		SetAutoSignIn(false);
 		EventManager.FireSignOut();
 	}

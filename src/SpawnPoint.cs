@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Spawns pooled prefab copies at one point or at positions inside a BoxCollider, optionally
-/// respawning on a timer until a knockout.
+/// respawning on a timer, paused from a knockout until the revive.
 /// </summary>
 public class SpawnPoint : MonoBehaviour
 {
@@ -37,11 +37,13 @@ public class SpawnPoint : MonoBehaviour
 	protected virtual void OnEnable()
 	{
 		EventManager.OnKnockout += Deactivate;
+		EventManager.OnRevive += OnRevive;
 	}
 
 	protected virtual void OnDisable()
 	{
 		EventManager.OnKnockout -= Deactivate;
+		EventManager.OnRevive -= OnRevive;
 	}
 
 	/// <summary>
@@ -85,6 +87,11 @@ public class SpawnPoint : MonoBehaviour
 	private void Deactivate()
 	{
 		PlrKnockedOut = true;
+	}
+
+	private void OnRevive()
+	{
+		PlrKnockedOut = false;
 	}
 
 	private void OnDestroy()

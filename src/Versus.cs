@@ -117,7 +117,18 @@ public class Versus: Photon.PunBehaviour
 	{
 		if (PhotonNetwork.inRoom)
 		{
+			// The one knocked out tells the other side, which wins the pot; clearing the ante on
+			// both sides pays the pot once, whoever falls next.
+			photonView.RPC("WinPot", PhotonTargets.Others);
+			CurrAnte = 0;
 		}
+	}
+
+	[PunRPC]
+	public void WinPot()
+	{
+		Coins.Add(CurrPot);
+		CurrAnte = 0;
 	}
 
 	private void OnRestart()

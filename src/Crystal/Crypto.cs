@@ -147,7 +147,7 @@ namespace Crystal {
             BitArray output = new BitArray(defaultBits);
             byte[] encBytes = Util.StringToBytes(strBase64);
             byte[] decBytes = Decrypt(encBytes);
-            if (decBytes != null && decBytes.Length < int.MaxValue) {
+            if (decBytes != null && decBytes.Length > 0) {
                 output = new BitArray(decBytes);
             }
             if (LogWrap.DbgCrystal) {

@@ -68,6 +68,9 @@ namespace Crystal
                 // Time advances after the yield, so the first frame shows elapsed 0.
                 elapsed += Time.deltaTime;
             }
+
+            // A finite play ends on the end pose.
+            UpdateAnim (LoopTime);
         }
 
         /// <summary>

@@ -98,8 +98,8 @@ namespace Crystal
                     LogWrap.LogErrorFormat ("Could not retrieve server time on attempt {0}.\n{1}", attempt, e);
                 }
 
-                // If time is not valid, sleep
-                if (!IsValid (dt) && !IsShuttingDown)
+                // If time is not valid and attempts remain, sleep
+                if (!IsValid (dt) && !IsShuttingDown && attempt < attemptLimit)
                 {
                     log.AppendFormat ("Time fetch failed, sleeping for {0}ms...\n", attemptSleep);
                     Thread.Sleep (attemptSleep);
@@ -190,8 +190,8 @@ namespace Crystal
                     LogWrap.LogErrorFormat ("Could not retrieve server time on attempt {0}.\n{1}", attempt, e);
                 }
 
-                // If time is not valid, sleep
-                if (!IsValid (dt) && !IsShuttingDown)
+                // If time is not valid and attempts remain, sleep
+                if (!IsValid (dt) && !IsShuttingDown && attempt < attemptLimit)
                 {
                     log.AppendFormat ("Time fetch failed, sleeping for {0}ms...\n", attemptSleep);
                     Thread.Sleep (attemptSleep);

@@ -5,8 +5,8 @@ using System.Collections;
 namespace Crystal
 {
     /// <summary>
-    /// Cycles every Graphic under the target through Colors, giving each colour an equal share of
-    /// Length.
+    /// Blends every Graphic under the target through Colors over Length, from the first colour to
+    /// the last; a loop cycles back to the first.
     /// </summary>
     [System.Serializable]
     public class TweenColor : Tween
@@ -73,14 +73,17 @@ namespace Crystal
                 float elapsed = 0f;
                 int currId = 0;
                 int nextId = 0;
+                // A single run blends from the first colour to the last, where it ends; a loop
+                // also blends the last colour back into the first.
+                int blends = Loop ? Colors.Length : Colors.Length - 1;
                 while (elapsed < Length || ContinueLooping(elapsed))
                 {
-                    // Length 2 with 4 colours gives each colour 0.5s. Elapsed 1.3 gives currId 2,
-                    // blended 0.6 toward colour 3.
-                    currId = (int)((elapsed % Length) / Length * Colors.Length);
-                    // NextId wraps, so the last colour blends back into the first.
+                    // Length 2 with 4 colours looping gives each blend 0.5s. Elapsed 1.3 gives
+                    // currId 2, blended 0.6 toward colour 3.
+                    currId = (int)((elapsed % Length) / Length * blends);
+                    // NextId wraps, so in a loop the last colour blends back into the first.
                     nextId = NextId(currId);
-                    Color32 newCol = Color32.Lerp(Colors[currId], Colors[nextId], (elapsed % (Length / Colors.Length)) / (Length / Colors.Length));
+                    Color32 newCol = Color32.Lerp(Colors[currId], Colors[nextId], (elapsed % (Length / blends)) / (Length / blends));
                     foreach (Graphic gfx in Gfx)
                     {
                         // Skips graphics destroyed since Init, which Unity compares as null.

@@ -10,7 +10,9 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 /// Connecting and joining work on this machine. A room holds the local player until a test adds
 /// another (AddRemotePlayer); a test may also open a room held by a remote player (AddRemoteRoom)
 /// for JoinRandomRoom to find. RPCs reach the [PunRPC] methods in process for targets that include
-/// this client. Instantiate loads the prefab through Resources and carries instantiationData.
+/// this client; those that reach other clients are kept in SentRpcs, and a test delivers another
+/// client's RPC or Instantiate with ReceiveRpc/ReceiveInstantiate. Instantiate loads the prefab
+/// through Resources and carries instantiationData.
 /// </summary>
 public static class PhotonNetwork
 {
@@ -26,6 +28,9 @@ public static class PhotonNetwork
 	private static readonly List<GameObject> Instantiated = new List<GameObject>();
 	private static int lastViewNumber;
 	private static int lastRoomNumber;
+
+	/// <summary>The RPCs this client sent that reach other clients (all but MasterClient on the master), in order.</summary>
+	public static readonly List<SentRpc> SentRpcs = new List<SentRpc>();
 
 	public static bool autoJoinLobby = true;
 
@@ -266,6 +271,10 @@ public static class PhotonNetwork
 		}
 		bool toLocal = target == PhotonTargets.All || target == PhotonTargets.AllBuffered || target == PhotonTargets.AllViaServer
 			|| target == PhotonTargets.AllBufferedViaServer || (target == PhotonTargets.MasterClient && isMasterClient);
+		if (target != PhotonTargets.MasterClient || !isMasterClient)
+		{
+			SentRpcs.Add(new SentRpc(view, methodName, target, parameters));
+		}
 		if (!toLocal)
 		{
 			return;
@@ -294,6 +303,29 @@ public static class PhotonNetwork
 		room.Add(remote);
 		PhotonCallbacks.Send("OnPhotonPlayerConnected", remote);
 		return remote;
+	}
+
+	/// <summary>An RPC from a remote player in the room arrives at this client's view, with that player as the PhotonMessageInfo sender.</summary>
+	public static void ReceiveRpc(PhotonView view, string methodName, PhotonPlayer sender, params object[] parameters)
+	{
+		if (room == null || sender == null || sender == player || !room.Contains(sender))
+		{
+			throw new InvalidOperationException("ReceiveRpc needs a remote player in the local player's room.");
+		}
+		if (view.ExecuteRpc(methodName, parameters, sender) == 0)
+		{
+			Debug.LogError("PhotonView with ID " + view.viewID + " has no method \"" + methodName + "\" marked with [PunRPC] that takes these parameters.");
+		}
+	}
+
+	/// <summary>A remote player's PhotonNetwork.Instantiate arrives: this client's copy, owned by that player.</summary>
+	public static GameObject ReceiveInstantiate(PhotonPlayer sender, string prefabName, Vector3 position, Quaternion rotation, object[] data)
+	{
+		if (room == null || sender == null || sender == player || !room.Contains(sender))
+		{
+			throw new InvalidOperationException("ReceiveInstantiate needs a remote player in the local player's room.");
+		}
+		return InstantiateOwned(prefabName, position, rotation, sender.ID, data);
 	}
 
 	/// <summary>A remote player leaves the local player's room; raises OnPhotonPlayerDisconnected, and OnMasterClientSwitched if it was the master.</summary>
@@ -337,6 +369,7 @@ public static class PhotonNetwork
 	{
 		Rooms.Clear();
 		Instantiated.Clear();
+		SentRpcs.Clear();
 		room = null;
 		connected = false;
 		insideLobby = false;

@@ -1,4 +1,4 @@
-// Stand-in for PUN 1.x's small types: PunRPC, PhotonTargets, RoomOptions, TypedLobby, PhotonMessageInfo.
+// Stand-in for PUN 1.x's small types: PunRPC, PhotonTargets, RoomOptions, TypedLobby, PhotonMessageInfo; and SentRpc, what the PhotonNetwork stand-in keeps of an RPC sent to other clients.
 using System;
 
 using Hashtable = ExitGames.Client.Photon.Hashtable;
@@ -48,5 +48,22 @@ public struct PhotonMessageInfo
 		this.sender = player;
 		this.timestamp = timestamp;
 		this.photonView = view;
+	}
+}
+
+/// <summary>An RPC this client sent to other clients, as the PhotonNetwork stand-in keeps it.</summary>
+public class SentRpc
+{
+	public readonly PhotonView View;
+	public readonly string MethodName;
+	public readonly PhotonTargets Target;
+	public readonly object[] Parameters;
+
+	public SentRpc(PhotonView view, string methodName, PhotonTargets target, object[] parameters)
+	{
+		View = view;
+		MethodName = methodName;
+		Target = target;
+		Parameters = parameters ?? new object[0];
 	}
 }

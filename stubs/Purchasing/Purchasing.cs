@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): a billing stand-in that registers the products and fails every purchase as unpaid unless a test arms the next one as paid.
+// Stand-in for Unity IAP (UnityEngine.Purchasing): a billing stand-in that registers the products and fails every purchase as unpaid unless a test arms the next one as paid; like a store, it answers a purchase on the next frame.
 using System;
 using System.Collections.Generic;
 
@@ -274,16 +274,23 @@ namespace UnityEngine.Purchasing
 
 		public ProductCollection products { get; private set; }
 
+		/// <summary>
+		/// Answers on the next frame, as a store answers from outside the game.
+		/// </summary>
 		public void InitiatePurchase(Product product)
 		{
-			if (!StandardPurchasingModule.TakeNextPurchasePaid())
+			bool paid = StandardPurchasingModule.TakeNextPurchasePaid();
+			new GameObject("StoreAnswer").AddComponent<StoreAnswer>().Answer = delegate
 			{
-				Listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);
-				return;
-			}
-			TransactionCount++;
-			product.transactionID = "T" + TransactionCount.ToString("D6");
-			Listener.ProcessPurchase(new PurchaseEventArgs(product));
+				if (!paid)
+				{
+					Listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);
+					return;
+				}
+				TransactionCount++;
+				product.transactionID = "T" + TransactionCount.ToString("D6");
+				Listener.ProcessPurchase(new PurchaseEventArgs(product));
+			};
 		}
 
 		public T GetExtension<T>() where T : IStoreExtension
@@ -304,6 +311,20 @@ namespace UnityEngine.Purchasing
 				}
 			}
 			callback(true);
+		}
+	}
+
+	/// <summary>
+	/// The store's answer to one purchase: given in its first Update, then gone.
+	/// </summary>
+	internal class StoreAnswer : MonoBehaviour
+	{
+		internal Action Answer;
+
+		private void Update()
+		{
+			Destroy(gameObject);
+			Answer();
 		}
 	}
 }

@@ -57,8 +57,10 @@ namespace UnityEngine
 			while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
 			{
 				Time.fixedTime += Time.fixedDeltaTime;
+				Time.InFixedStep = true;
 				Broadcast("FixedUpdate");
 				StepRoutines(typeof(WaitForFixedUpdate));
+				Time.InFixedStep = false;
 			}
 			Broadcast("Update");
 			StepRoutines(null);
@@ -92,6 +94,9 @@ namespace UnityEngine
 			Assets.Clear();
 			Exceptions.Clear();
 			Time.ResetClock();
+			Application.LastUrl = null;
+			Application.QuitRequested = false;
+			SceneManagement.SceneManager.LastLoaded = null;
 		}
 
 		//---------------------------------------------------------------------------------------------------------

@@ -13,7 +13,10 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; private set; }
-		public static float deltaTime { get; private set; }
+		/// <summary>The frame's scaled delta; fixedDeltaTime while FixedUpdate runs, as in Unity.</summary>
+		public static float deltaTime { get { return InFixedStep ? fixedDeltaTime : FrameDelta; } private set { FrameDelta = value; } }
+		private static float FrameDelta;
+		internal static bool InFixedStep;
 		public static float unscaledDeltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
@@ -34,7 +37,7 @@ namespace UnityEngine
 
 		internal static void ResetClock()
 		{
-			time = deltaTime = unscaledDeltaTime = unscaledTime = fixedTime = 0f;
+			time = deltaTime = unscaledDeltaTime = unscaledTime = realtimeSinceStartup = fixedTime = 0f;
 			timeScale = 1f;
 			fixedDeltaTime = 0.02f;
 		}
@@ -47,11 +50,13 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static int targetFrameRate { get; set; } = -1;
 		public static string version { get; set; } = "1.0";
-		public static string persistentDataPath { get; set; } = Environment.GetEnvironmentVariable("GAME_DATA_PATH")
+		private static string DataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH")
 			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "ObstacleRunner");
+		/// <summary>Exists whenever it is read, as Unity creates it for the game.</summary>
+		public static string persistentDataPath { get { Directory.CreateDirectory(DataPath); return DataPath; } set { DataPath = value; } }
 		/// <summary>The last URL the game opened (no browser here).</summary>
-		public static string LastUrl { get; private set; }
-		public static bool QuitRequested { get; private set; }
+		public static string LastUrl { get; internal set; }
+		public static bool QuitRequested { get; internal set; }
 
 		public static void OpenURL(string url) { LastUrl = url; }
 		public static void Quit() { QuitRequested = true; }
@@ -296,7 +301,7 @@ namespace UnityEngine.SceneManagement
 	/// <summary>No scenes exist here: loading records the scene asked for.</summary>
 	public static class SceneManager
 	{
-		public static string LastLoaded { get; private set; }
+		public static string LastLoaded { get; internal set; }
 
 		public static void LoadScene(string sceneName) { LastLoaded = sceneName; }
 		public static void LoadScene(int sceneBuildIndex) { LastLoaded = sceneBuildIndex.ToString(); }
