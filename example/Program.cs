@@ -19,7 +19,7 @@ public static class Program
 		loading.Load();
 		Console.WriteLine("Scene asked for: " + SceneManager.LastLoaded);
 		Console.WriteLine("Mode: " + Settings.Mode + ", language: " + Crystal.Loc.GetLanguage() + ", avatar: " + Avatars.Idx
-			+ ", coins: " + Coins.Total + ", challenge: " + Challenge.GetProgress());
+			+ ", coins: " + Coins.Total + ", challenge: " + Challenge.GetProgress() + ", launches: " + Stats.TotalLaunch);
 
 		// Main scene: the camera, the canvas with its main menu and modal prefabs, and the code-only managers.
 		new GameObject("MainCamera", typeof(Camera)).tag = "MainCamera";

@@ -32,7 +32,7 @@ public class ChallengeTests
 		GameObject stats = EngineHost.Prefab("StatsMenu", null, typeof(RectTransform), typeof(Text));
 		Host.Set(stats.AddComponent<StatsMenu>(), "TxtStats", stats.GetComponent<Text>());
 		Host.Set(RunScene.Canvas, "PfbStatsMenu", stats.GetComponent<StatsMenu>());
-		GameOverParts.Add();
+		RunScene.AddGameOver();
 	}
 
 	/// <summary>"Chunks/ChallengeWin": a Complete zone at 2, the reward spawner from 3 to 5 and a Start zone at 8.</summary>
@@ -91,7 +91,6 @@ public class ChallengeTests
 		RunScene.Start();
 		Player p = RunScene.Player;
 		p.gameObject.layer = Layers.Player;
-		p.transform.Find("Robo01Hub001").tag = "RagdollRoot";
 		RunScene.Touch(true);
 		for (int i = 0; i < 3000 && !done(); i++) { RunScene.Run(1, 1f / 30f); }
 		Assert.True(done());
@@ -245,35 +244,5 @@ public class ChallengeTests
 		Assert.Equal(5, pickups.Length);
 		Assert.All(pickups, p => Assert.Equal(reward, (PickupRsc)Host.Get(p, "RscMesh")));
 		Assert.Empty(EngineHost.Exceptions);
-	}
-}
-
-/// <summary>The knockout camera, Revive and the game-over menu with its incentive prefab, as the Main scene holds
-/// them (for the Challenge and Scream runs' game over).</summary>
-internal static class GameOverParts
-{
-	public static void Add()
-	{
-		GameObject cam = new GameObject("KnockoutCamera");
-		cam.tag = "KnockoutCamera";
-		cam.SetActive(false);
-		cam.AddComponent<Camera>().enabled = false;
-		Host.Set(cam.AddComponent<CaptureAnim>(), "CapTex", new RenderTexture(8, 8, 24));
-		cam.AddComponent<KnockoutCamera>();
-		cam.SetActive(true);
-		new GameObject("Revive").AddComponent<Revive>();
-
-		GameObject incentive = EngineHost.Prefab("Incentive", null, typeof(RectTransform), typeof(TweenCollection));
-		RunScene.Child(incentive, "TxtIncentive", typeof(RectTransform), typeof(Text), typeof(TweenCollection), typeof(LocText));
-		GameObject button = RunScene.Child(incentive, "BtnIncentive", typeof(RectTransform), typeof(Image), typeof(Button));
-		Image img = RunScene.Child(button, "ImgIncentive", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-		Host.Set(img.gameObject.AddComponent<IncentiveImg>(), "Img", img);
-		GameObject over = EngineHost.Prefab("GameOverMenu", null, typeof(RectTransform), typeof(CanvasGroup));
-		GameOverMenu gm = over.AddComponent<GameOverMenu>();
-		Host.Set(gm, "PnlMiddle", RunScene.Child(over, "PnlMiddle", typeof(RectTransform)));
-		Host.Set(gm, "PfbIncentive", incentive);
-		Host.Set(gm, "ImgAchievements", RunScene.Child(over, "ImgAchievements", typeof(RectTransform), typeof(Image)).GetComponent<Image>());
-		Host.Set(gm, "ImgLeaderboards", RunScene.Child(over, "ImgLeaderboards", typeof(RectTransform), typeof(Image)).GetComponent<Image>());
-		Host.Set(RunScene.Canvas, "PfbGameOverMenu", gm);
 	}
 }

@@ -20,7 +20,7 @@ public class KnockoutTests
 	// The run scene with what the knockout, revive and game over jobs add to it
 
 	/// <summary>An Endless run's scene, the player's saved shields and earlier knockouts, plus the knockout camera,
-	/// Revive, FoeManager, the revive and game-over menus and the teleport effect; then two minutes idle in the menu
+	/// Revive, the revive and game-over menus and the teleport effect; then two minutes idle in the menu
 	/// (the revive's ad cooldown).</summary>
 	private static void Build(int shields, int pastKnockouts = 4)
 	{
@@ -30,29 +30,19 @@ public class KnockoutTests
 		EngineHost.Prefab("Teleport", "VFX/Teleport", typeof(AudioSource), typeof(AudioNode));
 		RunScene.Build();
 
-		GameObject cam = new GameObject("KnockoutCamera");
-		cam.tag = "KnockoutCamera";
-		cam.SetActive(false);
-		cam.AddComponent<Camera>().enabled = false;
-		Host.Set(cam.AddComponent<CaptureAnim>(), "CapTex", new RenderTexture(8, 8, 24));
-		cam.AddComponent<KnockoutCamera>();
-		cam.SetActive(true);
-		new GameObject("Revive").AddComponent<Revive>();
-		new GameObject("FoeManager").AddComponent<FoeManager>();
+		RunScene.AddGameOver();
 		Host.Set(RunScene.Canvas, "PfbReviveMenu", ReviveMenuPrefab());
-		Host.Set(RunScene.Canvas, "PfbGameOverMenu", GameOverMenuPrefab());
 		EngineHost.Frames(121, 1f);
 	}
 
-	/// <summary>Starts the run with the shield toggle off (so no shield is equipped) and gives the player the tag and
-	/// layers its avatar prefab holds.</summary>
+	/// <summary>Starts the run with the shield toggle off (so no shield is equipped) and gives the player the layer its
+	/// avatar prefab holds.</summary>
 	private static Player Start()
 	{
 		EventManager.FireShield(new ShieldEventArgs(false));
 		RunScene.Start();
 		Player p = RunScene.Player;
 		p.gameObject.layer = Layers.Player;
-		p.transform.Find("Robo01Hub001").tag = "RagdollRoot";
 		return p;
 	}
 
@@ -69,20 +59,6 @@ public class KnockoutTests
 		UnityEventTools.AddPersistentListener(back, tc.RunTweenOuts);
 		Host.Set(rm, "EvtBack", back);
 		return rm;
-	}
-
-	private static GameOverMenu GameOverMenuPrefab()
-	{
-		GameObject incentive = EngineHost.Prefab("Incentive", null, typeof(RectTransform), typeof(TweenCollection));
-		RunScene.Child(incentive, "TxtIncentive", typeof(RectTransform), typeof(Text), typeof(TweenCollection), typeof(LocText));
-		GameObject btn = RunScene.Child(incentive, "BtnIncentive", typeof(RectTransform), typeof(Button));
-		GameObject img = RunScene.Child(btn, "ImgIncentive", typeof(RectTransform), typeof(Image));
-		Host.Set(img.AddComponent<IncentiveImg>(), "Img", img.GetComponent<Image>());
-		GameObject over = EngineHost.Prefab("GameOverMenu", null, typeof(RectTransform), typeof(CanvasGroup));
-		GameOverMenu gm = over.AddComponent<GameOverMenu>();
-		Host.Set(gm, "PnlMiddle", RunScene.Child(over, "PnlMiddle", typeof(RectTransform)));
-		Host.Set(gm, "PfbIncentive", incentive);
-		return gm;
 	}
 
 	private static T Shown<T>() where T : Component

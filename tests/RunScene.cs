@@ -108,6 +108,32 @@ public static class RunScene
 		EngineHost.Frames(2);
 	}
 
+	/// <summary>The knockout camera, Revive and the game-over menu with its incentive prefab, as the Main scene holds them.</summary>
+	public static void AddGameOver()
+	{
+		GameObject cam = new GameObject("KnockoutCamera");
+		cam.tag = "KnockoutCamera";
+		cam.SetActive(false);
+		cam.AddComponent<Camera>().enabled = false;
+		Host.Set(cam.AddComponent<CaptureAnim>(), "CapTex", new RenderTexture(8, 8, 24));
+		cam.AddComponent<KnockoutCamera>();
+		cam.SetActive(true);
+		new GameObject("Revive").AddComponent<Revive>();
+
+		GameObject incentive = EngineHost.Prefab("Incentive", null, typeof(RectTransform), typeof(TweenCollection));
+		Child(incentive, "TxtIncentive", typeof(RectTransform), typeof(Text), typeof(TweenCollection), typeof(LocText));
+		GameObject button = Child(incentive, "BtnIncentive", typeof(RectTransform), typeof(Image), typeof(Button));
+		Image img = Child(button, "ImgIncentive", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+		Host.Set(img.gameObject.AddComponent<IncentiveImg>(), "Img", img);
+		GameObject over = EngineHost.Prefab("GameOverMenu", null, typeof(RectTransform), typeof(CanvasGroup));
+		GameOverMenu gm = over.AddComponent<GameOverMenu>();
+		Host.Set(gm, "PnlMiddle", Child(over, "PnlMiddle", typeof(RectTransform)));
+		Host.Set(gm, "PfbIncentive", incentive);
+		Host.Set(gm, "ImgAchievements", Child(over, "ImgAchievements", typeof(RectTransform), typeof(Image)).GetComponent<Image>());
+		Host.Set(gm, "ImgLeaderboards", Child(over, "ImgLeaderboards", typeof(RectTransform), typeof(Image)).GetComponent<Image>());
+		Host.Set(Canvas, "PfbGameOverMenu", gm);
+	}
+
 	/// <summary>Starts a run as the player does: ClkPlayBuy, then frames until FireGame has run (the intro on a first play).</summary>
 	public static void Start()
 	{
@@ -226,6 +252,7 @@ public static class RunScene
 		GameObject model = EngineHost.Prefab("Model", null, typeof(Animator));
 		model.layer = Layers.Player;
 		GameObject hub = Child(model, "Robo01Hub001", typeof(Rigidbody), typeof(BoxCollider), typeof(SkinnedMeshRenderer));
+		hub.tag = "RagdollRoot";
 		Child(hub, "Robo01Head");
 		foreach (AvatarRsc rsc in Enum.GetValues(typeof(AvatarRsc))) { EngineHost.RegisterResource(ResourceNames.GetModel(rsc), model); }
 	}

@@ -26,7 +26,7 @@ public class ScreamTests
 		GameObject game = ((GameMenu)Host.Get(RunScene.Canvas, "PfbGameMenu")).gameObject;
 		Host.Set(game.GetComponentInChildren<Slider>(), "MaxValue", 2f);
 		RunScene.Child(game, "ImgTute", typeof(RectTransform), typeof(Image), typeof(AudioSource), typeof(TutorialMove));
-		GameOverParts.Add();
+		RunScene.AddGameOver();
 		GameObject damage = RunScene.Child(RunScene.StartAreaPrefab, "Damage", typeof(BoxCollider));
 		damage.GetComponent<BoxCollider>().isTrigger = true;
 		damage.transform.position = new Vector3(20f, 0.5f, 0f);
