@@ -292,4 +292,163 @@ public class RunTests
 		ResourceNames.Preload(ThemeRsc.Default);
 		Assert.Equal(once, cache.Count);
 	}
+
+	//---------------------------------------------------------------------------------------------------------
+	// The triggers in the player's path, and the pressure of the running finger
+
+	private const string CatGoat = "YOUR_ACHIEVEMENT_ID_CAT_GOAT_GIF_MAKER", SaveWorld = "YOUR_ACHIEVEMENT_ID_SAVE_THE_WORLD";
+
+	// A trigger's object in the starting area prefab at x: a trigger zone, or a solid body the player meets.
+	private static GameObject At(string name, float x, bool zone, params System.Type[] components)
+	{
+		GameObject go = RunScene.Child(RunScene.StartAreaPrefab, name, new[] { typeof(BoxCollider) }.Concat(components).ToArray());
+		go.GetComponent<BoxCollider>().isTrigger = zone;
+		go.transform.position = new Vector3(x, 0.5f, 0);
+		return go;
+	}
+
+	// The trigger's audio node (with a clip, played only by the trigger) and its effect points.
+	private static void Effects(GameObject go, Component trigger, int points)
+	{
+		go.GetComponent<AudioSource>().clip = new AudioClip();
+		go.GetComponent<AudioNode>().PlayOnStart = false;
+		Host.Set(trigger, "AudVfx", go.GetComponent<AudioNode>());
+		Host.Set(trigger, "TfmVfx", Enumerable.Range(0, points).Select(i => RunScene.Child(go, "Vfx" + i).transform).ToArray());
+	}
+
+	private static double Achievement(string id)
+	{
+		var all = (System.Collections.Generic.Dictionary<string, UnityEngine.SocialPlatforms.IAchievement>)typeof(SocialManager)
+			.GetField("Achievements", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		return all[id].percentCompleted;
+	}
+
+	[Theory]
+	[InlineData("Trampoline")]
+	[InlineData("BigBall")]
+	[InlineData("Zoom")]
+	[InlineData("Score")]
+	[InlineData("Confetti")]
+	[InlineData("Goal")]
+	[InlineData("SpinCycle")]
+	[InlineData("RevivePos")]
+	public void ATriggerInThePathActsWhenThePlayerReachesIt(string trigger)
+	{
+		const float x = 2f;
+		EngineHost.Prefab("BigBallHit", "VFX/BigBallHit");
+		EngineHost.Prefab("Confetti", "VFX/Confetti");
+		EngineHost.Prefab("FireworkTrail", "VFX/FireworkTrail", typeof(ParticleSystem));
+		EngineHost.Prefab("FireworkSingle", "VFX/FireworkSingle", typeof(AudioSource), typeof(AudioNode));
+		RunScene.RegisterPickup(PickupRsc.Coin);
+		Social.ArmSignIn(true);
+		Social.localUser.Authenticate(null);
+		Social.ReportProgress(CatGoat, 0, null); // the platform holds both achievements, not yet begun
+		Social.ReportProgress(SaveWorld, 0, null);
+		RunScene.Build();
+		GameObject cam = new GameObject("PlayerCamera", typeof(Camera));
+		cam.tag = "PlayerCamera";
+		cam.GetComponent<Camera>().enabled = false; // off until OnGame activates it
+		cam.AddComponent<PlayerCamera>();
+		GameObject go;
+		switch (trigger)
+		{
+			case "Trampoline":
+				go = At(trigger, x, false, typeof(Prop), typeof(TrampolineTrigger));
+				Host.Set(go.GetComponent<Prop>(), "RscMesh", PropRsc.Foe);
+				Host.Set(go.GetComponent<TrampolineTrigger>(), "JumpMult", 2f);
+				Host.Set(go.GetComponent<TrampolineTrigger>(), "Curve", RunScene.Linear());
+				Host.Set(go.GetComponent<TrampolineTrigger>(), "IdleCurve", RunScene.Linear());
+				break;
+			case "BigBall":
+				go = At(trigger, x, false, typeof(Rigidbody), typeof(Obstacle), typeof(BigBallTrigger));
+				Host.Set(go.GetComponent<Obstacle>(), "RscMesh", ObstacleRsc.BigBall);
+				Host.Set(go.GetComponent<BigBallTrigger>(), "Curve", RunScene.Linear());
+				break;
+			case "Zoom":
+				Host.Set(At(trigger, x, true, typeof(ZoomTrigger)).GetComponent<ZoomTrigger>(), "AddOffset", new Vector3(0, 2, 0));
+				break;
+			case "Confetti":
+			case "Goal":
+				go = At(trigger, x, true, typeof(AudioSource), typeof(AudioNode), trigger == "Goal" ? typeof(GoalTrigger) : typeof(ConfettiTrigger));
+				Effects(go, go.GetComponent<Trigger>(), trigger == "Goal" ? 2 : 4);
+				break;
+			default:
+				At(trigger, x, true, System.Type.GetType(trigger + "Trigger, Game"));
+				break;
+		}
+		int jumps = 0;
+		EventManager.OnJump += () => jumps++;
+		RunScene.Start();
+		Player p = RunScene.Player;
+		p.gameObject.layer = Layers.Player;
+		Trigger live = Object.FindObjectsOfType<Trigger>().First(t => t.name == trigger);
+		RunScene.Touch(true);
+		bool met = false;
+		for (int i = 0; i < 300 && p.transform.position.x < x + 1f; i++)
+		{
+			RunScene.Run(1, 1f / 30f);
+			if (!met && !live.GetComponent<Collider>().isTrigger && p.transform.position.x >= x - 0.7f)
+			{
+				// The body lands on the solid trigger from above, as physics would deliver it.
+				met = true;
+				Collider body = p.GetComponent<CapsuleCollider>();
+				Collision c = new Collision { collider = body };
+				c.contacts = new[] { new ContactPoint(live.transform.position + Vector3.up * 0.5f, Vector3.down, live.GetComponent<Collider>(), body) };
+				EngineHost.Send(live, "OnCollisionEnter", c);
+			}
+		}
+		RunScene.Run(45, 1f / 30f);
+
+		switch (trigger)
+		{
+			case "Trampoline":
+				Assert.Equal((1, 10f), (jumps, p.GetComponent<Rigidbody>().velocity.y));
+				break;
+			case "BigBall":
+				Assert.Equal((1, 5f), (jumps, p.GetComponent<Rigidbody>().velocity.y));
+				Assert.NotNull(live.transform.Find("BigBallHit(Clone)"));
+				break;
+			case "Zoom":
+				Assert.InRange(cam.transform.position.y - p.transform.position.y, 7f, 8f);
+				break;
+			case "Score":
+				GameObject firework = GameObject.Find("FireworkSingle(Clone)");
+				Assert.Equal(new Vector3(x + 3f, 2.75f, 0f), firework.transform.position);
+				Assert.NotNull(firework.transform.Find("FireworkTrail(Clone)"));
+				break;
+			case "Confetti":
+			case "Goal":
+				Assert.Equal(trigger == "Goal" ? 2 : 4, live.GetComponentsInChildren<Transform>().Count(t => t.name == "Confetti(Clone)"));
+				Assert.True(live.GetComponent<AudioSource>().isPlaying);
+				Assert.Equal(trigger == "Goal" ? (1, 100d) : (0, 0d), (Coins.Total, Achievement(SaveWorld)));
+				break;
+			case "SpinCycle":
+				Assert.Equal(100d, Achievement(CatGoat));
+				break;
+			default:
+				Assert.Equal(live.transform.position, typeof(Revive).GetField("Pos", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
+				break;
+		}
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Theory]
+	[InlineData(0.1f, PlayerMovement.RunSpeedSlow)]
+	[InlineData(0.5f, PlayerMovement.RunSpeedNorm)]
+	public void ALightTouchOnAPressureScreenSlowsTheRun(float pressure, float speed)
+	{
+		Application.platform = RuntimePlatform.Android;
+		Input.touchPressureSupported = true;
+		RunScene.Build();
+		RunScene.Start();
+		Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Stationary, pressure = pressure, maximumPossiblePressure = 1f });
+		Transform p = RunScene.Player.transform;
+		RunScene.Run(1, 1f / 30f);
+		float from = p.position.x;
+		RunScene.Run(30, 1f / 30f);
+
+		Assert.Equal(speed, p.GetComponent<PlayerMovement>().GetRunSpeed());
+		Assert.InRange(p.position.x - from, speed - 0.15f, speed + 0.15f);
+		Assert.Empty(EngineHost.Exceptions);
+	}
 }
