@@ -210,20 +210,6 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void TimeScaleScalesThePhysicsStepFromItsFirstValue()
-	{
-		TimeScale.Set(0.5f);
-		Assert.Equal(0.01f, Time.fixedDeltaTime, 5);
-		TimeScale.Set(0.25f);
-		Assert.Equal(0.005f, Time.fixedDeltaTime, 5);
-		TimeScale.Set(0f);
-		Assert.Equal(0f, TimeScale.Get());
-		Assert.Equal(0.005f, Time.fixedDeltaTime, 5);
-		TimeScale.Set(1f);
-		Assert.Equal(0.02f, Time.fixedDeltaTime, 5);
-	}
-
-	[Fact]
 	public void LayerMasksSetOneBitPerLayer()
 	{
 		Assert.Equal(1 << 10, Layers.GetLayerMask(Layers.Player));

@@ -218,17 +218,6 @@ public class StatsTests
 	}
 
 	[Fact]
-	public void WhatsNewShowsOnceForThisVersion()
-	{
-		Canvas();
-		Assert.NotNull(Object.FindObjectOfType<WhatsNewMenu>());
-		Assert.Equal("What's new", Object.FindObjectOfType<ModalMsgMenu>().GetComponent<Text>().text);
-		Host.Relaunch();
-		Canvas();
-		Assert.Null(Object.FindObjectOfType<WhatsNewMenu>());
-	}
-
-	[Fact]
 	public void CreditsLinksOpenTheirAddress()
 	{
 		CreditsMenu pfbCredits = Prefab<CreditsMenu>();

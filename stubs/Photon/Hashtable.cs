@@ -9,10 +9,6 @@ namespace ExitGames.Client.Photon
 		{
 		}
 
-		public Hashtable(int size) : base(size)
-		{
-		}
-
 		public new object this[object key]
 		{
 			get

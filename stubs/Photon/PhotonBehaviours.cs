@@ -27,10 +27,6 @@ namespace Photon
 		{
 		}
 
-		public virtual void OnJoinedLobby()
-		{
-		}
-
 		public virtual void OnDisconnectedFromPhoton()
 		{
 		}
@@ -47,14 +43,6 @@ namespace Photon
 		{
 		}
 
-		public virtual void OnPhotonCreateRoomFailed(object[] codeAndMsg)
-		{
-		}
-
-		public virtual void OnPhotonJoinRoomFailed(object[] codeAndMsg)
-		{
-		}
-
 		public virtual void OnPhotonRandomJoinFailed(object[] codeAndMsg)
 		{
 		}
@@ -64,10 +52,6 @@ namespace Photon
 		}
 
 		public virtual void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer)
-		{
-		}
-
-		public virtual void OnMasterClientSwitched(PhotonPlayer newMasterClient)
 		{
 		}
 	}

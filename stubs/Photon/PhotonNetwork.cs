@@ -65,12 +65,6 @@ public static class PhotonNetwork
 		get { return room == null ? null : FindPlayer(room.MasterClientId); }
 	}
 
-	/// <summary>Everyone in the room, the local player included; outside a room only the local player.</summary>
-	public static PhotonPlayer[] playerList
-	{
-		get { return room == null ? new PhotonPlayer[] { player } : room.Players.ToArray(); }
-	}
-
 	public static PhotonPlayer[] otherPlayers
 	{
 		get
@@ -104,21 +98,6 @@ public static class PhotonNetwork
 			PhotonCallbacks.Send("OnConnectedToMaster");
 		}
 		return true;
-	}
-
-	public static void Disconnect()
-	{
-		if (!connected)
-		{
-			return;
-		}
-		if (inRoom)
-		{
-			LeaveRoom();
-		}
-		connected = false;
-		insideLobby = false;
-		PhotonCallbacks.Send("OnDisconnectedFromPhoton");
 	}
 
 	// Rooms
@@ -252,14 +231,6 @@ public static class PhotonNetwork
 		UnityEngine.Object.Destroy(targetGo);
 	}
 
-	public static void Destroy(PhotonView targetView)
-	{
-		if (targetView != null)
-		{
-			Destroy(targetView.gameObject);
-		}
-	}
-
 	// RPC
 
 	internal static void RPC(PhotonView view, string methodName, PhotonTargets target, object[] parameters)
@@ -326,21 +297,6 @@ public static class PhotonNetwork
 			throw new InvalidOperationException("ReceiveInstantiate needs a remote player in the local player's room.");
 		}
 		return InstantiateOwned(prefabName, position, rotation, sender.ID, data);
-	}
-
-	/// <summary>A remote player leaves the local player's room; raises OnPhotonPlayerDisconnected, and OnMasterClientSwitched if it was the master.</summary>
-	public static void RemoveRemotePlayer(PhotonPlayer remote)
-	{
-		if (room == null || remote == null || remote == player || !room.Contains(remote))
-		{
-			throw new InvalidOperationException("RemoveRemotePlayer needs a remote player in the local player's room.");
-		}
-		PhotonPlayer newMaster = room.Remove(remote);
-		PhotonCallbacks.Send("OnPhotonPlayerDisconnected", remote);
-		if (newMaster != null)
-		{
-			PhotonCallbacks.Send("OnMasterClientSwitched", newMaster);
-		}
 	}
 
 	/// <summary>A room made by a remote player (its master), for JoinRandomRoom or JoinOrCreateRoom to find. Every custom property is listed in the lobby.</summary>

@@ -15,15 +15,6 @@ public class PhotonPlayer
 		NickName = name;
 	}
 
-	public bool IsMasterClient
-	{
-		get
-		{
-			Room room = PhotonNetwork.room;
-			return room != null && room.MasterClientId == ID && room.Contains(this);
-		}
-	}
-
 	public override string ToString()
 	{
 		return "#" + ID + " '" + NickName + "'";

@@ -22,16 +22,6 @@ public class PhotonStream
 		get { return write; }
 	}
 
-	public bool isReading
-	{
-		get { return !write; }
-	}
-
-	public int Count
-	{
-		get { return data.Count; }
-	}
-
 	public void SendNext(object obj)
 	{
 		if (!write)

@@ -33,7 +33,6 @@ public class RoomOptions
 /// <summary>A lobby by name; rooms here are all in the one default lobby.</summary>
 public class TypedLobby
 {
-	public string Name;
 }
 
 /// <summary>Who sent an RPC or a serialized update, and through which view.</summary>

@@ -54,10 +54,8 @@ namespace UnityEngine
 		public void SetFloat(int id, float value) { Params[id] = value; }
 		public void SetInteger(int id, int value) { Params[id] = value; }
 		public void SetTrigger(int id) { Params[id] = true; }
-		public void ResetTrigger(int id) { Params[id] = false; }
 
 		public bool GetBool(int id) { return Get<bool>(id); }
-		public float GetFloat(int id) { return Get<float>(id); }
 		public int GetInteger(int id) { return Get<int>(id); }
 
 		private T Get<T>(int id)

@@ -49,8 +49,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int length { get { return m_Keys.Length; } }
-
 		// Times before the first key or after the last hold the end values (Unity's default clamp).
 		public float Evaluate(float time)
 		{

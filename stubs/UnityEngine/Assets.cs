@@ -36,13 +36,6 @@ namespace UnityEngine
 				return id;
 			}
 		}
-
-		public static Shader Find(string name)
-		{
-			Shader shader = new Shader();
-			shader.name = name;
-			return shader;
-		}
 	}
 
 	public class Material : Object
@@ -53,11 +46,6 @@ namespace UnityEngine
 		// A blank placeholder, as for missing art.
 		public Material()
 		{
-		}
-
-		public Material(Shader shader)
-		{
-			this.shader = shader;
 		}
 
 		public Material(Material source)

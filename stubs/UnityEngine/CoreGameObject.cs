@@ -16,7 +16,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public Transform transform { get { return Tfm; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return ActiveSelf; } }
 		public bool activeInHierarchy
 		{
@@ -67,10 +66,7 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-				{
-					if (t != null && GetComponent(t) == null) { AddComponent(t); }
-				}
+				if (GetComponent(req.m_Type0) == null) { AddComponent(req.m_Type0); }
 			}
 			if (type == typeof(RectTransform))
 			{
@@ -105,15 +101,6 @@ namespace UnityEngine
 			found.AddRange(go.Live.OfType<T>());
 			foreach (Transform child in go.Tfm.Children) { Collect(child.gameObject, includeInactive, found); }
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = Tfm; t != null; t = t.parent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) { return c; }
-			}
-			return default(T);
-		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value)
@@ -131,7 +118,6 @@ namespace UnityEngine
 			return EngineHost.LiveObjects().FirstOrDefault(g => g.activeInHierarchy && (g.name == name || g.Tfm.Path().EndsWith("/" + name)));
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return EngineHost.LiveObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop: the scene's objects, message calls by name, Instantiate's deep copy, deferred
-// Destroy, coroutines and Invoke. A host (the example, a test) runs frames with EngineHost.Frame.
+// Destroy and coroutines. A host (the example, a test) runs frames with EngineHost.Frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,6 @@ namespace UnityEngine
 		private const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		private static readonly List<GameObject> Scene = new List<GameObject>();
 		private static readonly List<Coroutine> Routines = new List<Coroutine>();
-		private static readonly List<Invocation> Invokes = new List<Invocation>();
 		private static readonly List<KeyValuePair<Object, float>> Doomed = new List<KeyValuePair<Object, float>>();
 		private static readonly Dictionary<string, MethodInfo> Methods = new Dictionary<string, MethodInfo>();
 		internal static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
@@ -21,14 +20,6 @@ namespace UnityEngine
 
 		/// <summary>Exceptions thrown by the game's messages and coroutines (Unity logs them and goes on).</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
-
-		private class Invocation
-		{
-			public MonoBehaviour Owner;
-			public string Name;
-			public float At;
-			public float Repeat;
-		}
 
 		//---------------------------------------------------------------------------------------------------------
 		// Host entries
@@ -49,7 +40,7 @@ namespace UnityEngine
 		/// <summary>Registers an asset (a prefab, a ScriptableObject) under a Resources path.</summary>
 		public static void RegisterResource(string path, Object asset) { Assets[path] = asset; }
 
-		/// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines and Invoke, LateUpdate, end of frame, destroys.</summary>
+		/// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, destroys.</summary>
 		public static void Frame(float dt = 1f / 60f)
 		{
 			Time.Advance(dt);
@@ -64,7 +55,6 @@ namespace UnityEngine
 			}
 			Broadcast("Update");
 			StepRoutines(null);
-			RunInvokes();
 			Broadcast("LateUpdate");
 			StepRoutines(typeof(WaitForEndOfFrame));
 			RunDestroys();
@@ -89,7 +79,6 @@ namespace UnityEngine
 			foreach (GameObject go in Scene.ToArray()) { go.Destroyed = true; foreach (Component c in go.Components) { c.Destroyed = true; } }
 			Scene.Clear();
 			Routines.Clear();
-			Invokes.Clear();
 			Doomed.Clear();
 			Assets.Clear();
 			Exceptions.Clear();
@@ -257,7 +246,7 @@ namespace UnityEngine
 				if (active && b.enabled) { Send(b, "OnDisable"); }
 				Send(b, "OnDestroy");
 			}
-			if (c is MonoBehaviour mb) { StopRoutine(mb, null, null); CancelInvokes(mb, null); }
+			if (c is MonoBehaviour mb) { StopRoutine(mb, null, null); }
 			c.Destroyed = true;
 		}
 
@@ -422,7 +411,7 @@ namespace UnityEngine
 		}
 
 		//---------------------------------------------------------------------------------------------------------
-		// Coroutines and Invoke
+		// Coroutines
 
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
 		{
@@ -513,37 +502,6 @@ namespace UnityEngine
 			if (w is Coroutine other) { return other.Done; }
 			if (w is AsyncOperation op) { return op.isDone; }
 			return true;
-		}
-
-		internal static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat)
-		{
-			Invokes.Add(new Invocation { Owner = owner, Name = name, At = Time.time + time, Repeat = repeat });
-		}
-
-		internal static void CancelInvokes(MonoBehaviour owner, string name)
-		{
-			Invokes.RemoveAll(i => i.Owner == (object)owner && (name == null || i.Name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			return Invokes.Any(i => i.Owner == (object)owner && i.Name == name);
-		}
-
-		private static void RunInvokes()
-		{
-			foreach (Invocation inv in Invokes.ToArray())
-			{
-				if (!inv.Owner)
-				{
-					Invokes.Remove(inv);
-					continue;
-				}
-				if (inv.At > Time.time) { continue; }
-				if (inv.Repeat > 0f) { inv.At += inv.Repeat; }
-				else { Invokes.Remove(inv); }
-				Send(inv.Owner, inv.Name);
-			}
 		}
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		private string ObjName;
 
 		public virtual string name { get { return ObjName; } set { ObjName = value; } }
-		public HideFlags hideFlags { get; set; }
 
 		public int GetInstanceID() { return Id; }
 		public override int GetHashCode() { return Id; }
@@ -37,7 +36,6 @@ namespace UnityEngine
 			if (!IsNull(obj)) { EngineHost.QueueDestroy(obj, t); }
 		}
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) { EngineHost.DestroyNow(obj); } }
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static Object Instantiate(Object original) { return EngineHost.Clone(original, null, false, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -48,11 +46,6 @@ namespace UnityEngine
 		{
 			return EngineHost.Clone(original, parent, true, position, rotation);
 		}
-		public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-		{
-			return EngineHost.Clone(original, parent, instantiateInWorldSpace, null, null);
-		}
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
@@ -62,7 +55,6 @@ namespace UnityEngine
 		{
 			return (T)Instantiate((Object)original, position, rotation, parent);
 		}
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
@@ -84,9 +76,6 @@ namespace UnityEngine
 		}
 	}
 
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Component : Object
 	{
 		internal GameObject Owner;
@@ -98,16 +87,9 @@ namespace UnityEngine
 
 		public bool CompareTag(string t) { return Owner.CompareTag(t); }
 		public T GetComponent<T>() { return Owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return Owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return Owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return Owner.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return Owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return Owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Owner.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return Owner.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName) { Owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { Owner.SendMessage(methodName, value); }
-		public void BroadcastMessage(string methodName) { Owner.BroadcastMessage(methodName); }
 	}
 
 	public class Behaviour : Component
@@ -135,8 +117,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; }
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName)
 		{
@@ -145,17 +125,8 @@ namespace UnityEngine
 			return co;
 		}
 		public void StopCoroutine(string methodName) { EngineHost.StopRoutine(this, null, null, methodName); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) { EngineHost.StopRoutine(this, routine, null); } }
 		public void StopCoroutine(IEnumerator routine) { EngineHost.StopRoutine(this, null, routine); }
 		public void StopAllCoroutines() { EngineHost.StopRoutine(this, null, null); }
-
-		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineHost.CancelInvokes(this, null); }
-		public void CancelInvoke(string methodName) { EngineHost.CancelInvokes(this, methodName); }
-		public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object
@@ -179,14 +150,7 @@ namespace UnityEngine
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2)
-		{
-			m_Type2 = requiredComponent3;
-		}
 	}
 }

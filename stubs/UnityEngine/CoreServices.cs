@@ -49,7 +49,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxEditor;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static int targetFrameRate { get; set; } = -1;
-		public static string version { get; set; } = "1.0";
 		private static string DataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH")
 			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "ObstacleRunner");
 		/// <summary>Exists whenever it is read, as Unity creates it for the game.</summary>
@@ -87,19 +86,12 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
 		public static void DeleteKey(string key) { Data.Remove(key); }
-		public static void DeleteAll() { Data.Clear(); }
 		public static void SetInt(string key, int value) { Data[key] = JsonSerializer.SerializeToElement(value); }
-		public static void SetFloat(string key, float value) { Data[key] = JsonSerializer.SerializeToElement(value); }
 		public static void SetString(string key, string value) { Data[key] = JsonSerializer.SerializeToElement(value); }
 		public static int GetInt(string key, int defaultValue = 0)
 		{
 			JsonElement e;
 			return Data.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : defaultValue;
-		}
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			JsonElement e;
-			return Data.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
 		}
 		public static string GetString(string key, string defaultValue = "")
 		{
@@ -122,7 +114,6 @@ namespace UnityEngine
 		public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type)
 		{
 			Object asset;
@@ -198,23 +189,17 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Console.WriteLine(message); }
 		public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
 		public static void LogFormat(Object context, string format, params object[] args) { LogFormat(format, args); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogErrorFormat(Object context, string format, params object[] args) { LogErrorFormat(format, args); }
 		public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
 	/// <summary>Public fields and [SerializeField] ones, as Unity serializes them.</summary>
@@ -269,35 +254,14 @@ namespace UnityEngine
 		public virtual void Reset() { }
 	}
 
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		private readonly float Until;
-		public WaitForSecondsRealtime(float time) { Until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < Until; } }
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		private readonly Func<bool> Predicate;
-		public WaitUntil(Func<bool> predicate) { Predicate = predicate; }
-		public override bool keepWaiting { get { return !Predicate(); } }
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-	}
-
 	/// <summary>No scenes exist here: loading records the scene asked for.</summary>
 	public static class SceneManager
 	{
@@ -315,6 +279,5 @@ namespace UnityEngine.SceneManagement
 			LoadScene(sceneBuildIndex);
 			return new AsyncOperation();
 		}
-		public static Scene GetActiveScene() { return new Scene { name = LastLoaded }; }
 	}
 }

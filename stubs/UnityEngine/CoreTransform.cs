@@ -38,7 +38,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
@@ -57,8 +56,6 @@ namespace UnityEngine
 		}
 		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 translation) { position += rotation * translation; }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -95,14 +92,12 @@ namespace UnityEngine
 		}
 
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetSiblingIndex(int index)
 		{
 			if (Parent == null) { return; }
 			Parent.Children.Remove(this);
 			Parent.Children.Insert(Mathf.Clamp(index, 0, Parent.Children.Count), this);
 		}
-		public int GetSiblingIndex() { return Parent == null ? 0 : Parent.Children.IndexOf(this); }
 		public bool IsChildOf(Transform p) { return this == p || (Parent != null && Parent.IsChildOf(p)); }
 
 		internal string Path() { return Parent == null ? "/" + name : Parent.Path() + "/" + name; }
@@ -125,8 +120,6 @@ namespace UnityEngine
 	{
 		public Vector2 anchoredPosition { get; set; }
 		public Vector2 sizeDelta { get; set; }
-		public Vector2 anchorMin { get; set; }
-		public Vector2 anchorMax { get; set; }
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}

@@ -5,14 +5,10 @@ namespace UnityEngine
 {
 	public static class Mathf
 	{
-		public const float PI = MathF.PI;
 		public const float Deg2Rad = MathF.PI / 180f;
 		public const float Rad2Deg = 180f / MathF.PI;
-		public const float Infinity = float.PositiveInfinity;
-		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) { return MathF.Abs(f); }
-		public static int Abs(int value) { return Math.Abs(value); }
 
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
@@ -26,23 +22,6 @@ namespace UnityEngine
 				return 0f;
 			}
 			float max = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] > max)
-				{
-					max = values[i];
-				}
-			}
-			return max;
-		}
-
-		public static int Max(params int[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0;
-			}
-			int max = values[0];
 			for (int i = 1; i < values.Length; i++)
 			{
 				if (values[i] > max)
@@ -73,11 +52,7 @@ namespace UnityEngine
 		// Unity rounds halves to the even neighbour, as System.Math.Round does.
 		public static float Round(float f) { return MathF.Round(f); }
 		public static int RoundToInt(float f) { return (int)MathF.Round(f); }
-		public static int FloorToInt(float f) { return (int)MathF.Floor(f); }
-		public static int CeilToInt(float f) { return (int)MathF.Ceiling(f); }
 
 		public static float Pow(float f, float p) { return MathF.Pow(f, p); }
-		public static float Sqrt(float f) { return MathF.Sqrt(f); }
-		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 	}
 }

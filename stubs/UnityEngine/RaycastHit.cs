@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.RaycastHit: the contact a raycast reports (point, normal, distance).
+// Stand-in for Unity's UnityEngine.RaycastHit: the contact a raycast reports (point, normal).
 using System;
 
 namespace UnityEngine
@@ -7,6 +7,5 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public float distance { get; set; }
 	}
 }

@@ -97,20 +97,9 @@ namespace UnityEngine
 	{
 		private Vector3[] Positions = new Vector3[2];
 
-		public int positionCount
-		{
-			get { return Positions.Length; }
-			set { Array.Resize(ref Positions, value); }
-		}
-
 		public void SetPosition(int index, Vector3 position)
 		{
 			Positions[index] = position;
-		}
-
-		public Vector3 GetPosition(int index)
-		{
-			return Positions[index];
 		}
 	}
 
@@ -135,7 +124,6 @@ namespace UnityEngine
 		private float ShapeRadius = 1f;
 		private Burst[] Bursts = new Burst[0];
 
-		public bool isPlaying { get { return IsAlive(); } }
 		public MainModule main { get { return new MainModule(this); } }
 		public ShapeModule shape { get { return new ShapeModule(this); } }
 		public EmissionModule emission { get { return new EmissionModule(this); } }
@@ -165,8 +153,6 @@ namespace UnityEngine
 				Ps = ps;
 			}
 
-			public float duration { get { return Ps.Duration; } set { Ps.Duration = value; } }
-			public bool loop { get { return Ps.Looping; } set { Ps.Looping = value; } }
 			public float startSize { get { return Ps.StartSize; } set { Ps.StartSize = value; } }
 			public float startLifetimeMultiplier { get { return Ps.StartLifetime; } set { Ps.StartLifetime = value; } }
 		}
@@ -211,14 +197,6 @@ namespace UnityEngine
 
 		public struct Burst
 		{
-			public Burst(float time, short count)
-			{
-				this.time = time;
-				minCount = count;
-				maxCount = count;
-			}
-
-			public float time { get; set; }
 			public short minCount { get; set; }
 			public short maxCount { get; set; }
 		}

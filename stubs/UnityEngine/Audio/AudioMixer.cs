@@ -14,11 +14,6 @@ namespace UnityEngine.Audio
 			Parameters[name] = value;
 			return true;
 		}
-
-		public bool GetFloat(string name, out float value)
-		{
-			return Parameters.TryGetValue(name, out value);
-		}
 	}
 
 	public class AudioMixerGroup : Object

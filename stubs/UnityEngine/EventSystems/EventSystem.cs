@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the last enabled one is current; it keeps the selected
-// object and the drag threshold set on it. Nothing is drawn, so no pointer is ever over a UI element.
+// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the last enabled one is current; it keeps the drag
+// threshold set on it and has no selected object. Nothing is drawn, so no pointer is ever over a UI element.
 using System;
 
 namespace UnityEngine.EventSystems
@@ -11,11 +11,6 @@ namespace UnityEngine.EventSystems
 		public int pixelDragThreshold { get; set; } = 10;
 
 		public GameObject currentSelectedGameObject { get; private set; }
-
-		public void SetSelectedGameObject(GameObject selected)
-		{
-			currentSelectedGameObject = selected;
-		}
 
 		// No UI is rendered and raycast, so no pointer lies over a UI element.
 		public bool IsPointerOverGameObject()

@@ -78,16 +78,6 @@ namespace UnityEngine.Events
 			Listeners.Add(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			Listeners.Remove(call);
-		}
-
-		public void RemoveAllListeners()
-		{
-			Listeners.Clear();
-		}
-
 		public void Invoke()
 		{
 			foreach (Delegate d in LivePersistent())
@@ -105,21 +95,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEvent<T0> : UnityEventBase
 	{
 		private readonly List<UnityAction<T0>> Listeners = new List<UnityAction<T0>>();
-
-		public void AddListener(UnityAction<T0> call)
-		{
-			Listeners.Add(call);
-		}
-
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			Listeners.Remove(call);
-		}
-
-		public void RemoveAllListeners()
-		{
-			Listeners.Clear();
-		}
 
 		public void Invoke(T0 arg0)
 		{

@@ -11,10 +11,5 @@ namespace UnityEditor.Events
 		{
 			unityEvent.AddPersistent(call);
 		}
-
-		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call)
-		{
-			unityEvent.AddPersistent(call);
-		}
 	}
 }

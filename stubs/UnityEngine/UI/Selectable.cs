@@ -111,12 +111,6 @@ namespace UnityEngine.UI
 
 		public SliderEvent onValueChanged = new SliderEvent();
 
-		public float minValue
-		{
-			get { return MinValue; }
-			set { MinValue = value; Set(Value); }
-		}
-
 		public float maxValue
 		{
 			get { return MaxValue; }
