@@ -435,9 +435,16 @@ public class LibraryTests
 		},
 		["SimpleDecal"] = () =>
 		{
-			// The physics stand-in's raycast hits nothing, so the decal's miss branch is what runs.
+			// Placed on the top face of the 1-unit ground box below it, up along the normal; with the ground gone, the miss is logged.
 			LogWrap.DbgCrystal = true;
-			SimpleDecal decal = Build<SimpleDecal>(null, "PfbDecal", EngineHost.Prefab("Decal"), "ActivationType", SimpleDecal.Activation.Scripted);
+			BoxCollider ground = New<BoxCollider>();
+			ground.transform.position = new Vector3(0f, -0.5f, 0f);
+			SimpleDecal decal = Build<SimpleDecal>(null, "PfbDecal", EngineHost.Prefab("Decal"), "ActivationType", SimpleDecal.Activation.Scripted, "OriginOffset", new Vector3(0f, 2f, 0f), "Mask", (LayerMask)1);
+			decal.Activate();
+			Transform placed = ((GameObject)Host.Get(decal, "Decal")).transform;
+			Assert.Equal(0.001f, placed.position.y, 5);
+			Assert.Equal(Vector3.up, placed.up);
+			ground.enabled = false;
 			Assert.Contains("did not hit anything", Logged(decal.Activate));
 		},
 		["ParticleOneshot"] = () =>

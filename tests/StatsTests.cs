@@ -210,10 +210,12 @@ public class StatsTests
 		EventManager.FireReward(new RewardEventArgs("quest"));
 		EventManager.FireReward(new RewardEventArgs("winprize"));
 		EventManager.FireKnockoutDetailed(new KnockoutEventArgs("crusher"));
+		EventManager.FireKnockoutDetailed(new KnockoutEventArgs("crusher"));
+		SocialManager.ReportAchievement("ACHIEVEMENT_ID_NOBODY_REPORTS", 100.0, false);
 		Assert.Equal(new[]
 		{
 			(KeyGPGS.AchQuest1, 100.0), (KeyGPGS.AchQuest2, 10.0), (KeyGPGS.AchReward, 2.0),
-			(KeyGPGS.AchQuest2, 20.0), (KeyGPGS.AchReward, 4.0)
+			(KeyGPGS.AchQuest2, 20.0), (KeyGPGS.AchReward, 4.0), ("ACHIEVEMENT_ID_CRUSHER", 100.0)
 		}, Social.ReportedProgress.Select(a => (a.id, a.percentCompleted)));
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics (Rigidbody, colliders, Collision, Physics queries): no simulation runs; bodies keep what is set on them, a host delivers collisions by calling the message with a Collision it builds; OverlapSphere tests colliders by their bounds, Raycast hits nothing.
+// Stand-in for Unity's physics (Rigidbody, colliders, Collision, Physics queries): no simulation runs; bodies keep what is set on them, a host delivers collisions by calling the message with a Collision it builds; OverlapSphere and Raycast test colliders by their bounds.
 using System;
 using System.Collections.Generic;
 
@@ -183,13 +183,55 @@ namespace UnityEngine
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
-	/// <summary>Raycasts hit nothing; OverlapSphere tests the enabled colliders of active objects by their bounds.</summary>
+	/// <summary>Raycast and OverlapSphere test the enabled colliders of active objects by their axis-aligned bounds.</summary>
 	public static class Physics
 	{
+		/// <summary>The nearest box entered within maxDistance; a ray starting inside a box does not hit it.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
-			return false;
+			float nearest = maxDistance;
+			bool found = false;
+			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z };
+			float[] d = { ray.direction.x, ray.direction.y, ray.direction.z };
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
+				{
+					continue;
+				}
+				Bounds b = c.bounds;
+				float[] min = { b.min.x, b.min.y, b.min.z };
+				float[] max = { b.max.x, b.max.y, b.max.z };
+				float enter = float.MinValue, exit = float.MaxValue;
+				int axis = -1;
+				bool miss = false;
+				for (int i = 0; i < 3; i++)
+				{
+					if (d[i] == 0f)
+					{
+						miss |= o[i] < min[i] || o[i] > max[i];
+						continue;
+					}
+					float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
+					if (Mathf.Min(t1, t2) > enter)
+					{
+						enter = Mathf.Min(t1, t2);
+						axis = i;
+					}
+					exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+				}
+				if (miss || axis < 0 || enter < 0f || enter > exit || enter > nearest)
+				{
+					continue;
+				}
+				float side = d[axis] > 0f ? -1f : 1f;
+				nearest = enter;
+				found = true;
+				hitInfo.point = ray.GetPoint(enter);
+				hitInfo.normal = new Vector3(axis == 0 ? side : 0f, axis == 1 ? side : 0f, axis == 2 ? side : 0f);
+			}
+			return found;
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
