@@ -51,11 +51,11 @@ public class CurrencyShower : MonoBehaviour
     {
         Init();
 
+        int iconRep = IconRep;
         if (overrideIconRep > 0)
         {
-            // Overriding IconRep persists for later Play calls on this instance, not just this
-            // one.
-            IconRep = overrideIconRep;
+            // The override holds for this call only.
+            iconRep = overrideIconRep;
         }
         
         if (useMult)
@@ -66,7 +66,7 @@ public class CurrencyShower : MonoBehaviour
         }
 
         // Displaying one icon for every IconRep of currency...
-        int iconCount = currencyAmt / IconRep;
+        int iconCount = currencyAmt / iconRep;
         // Integer division: 25 currency with IconRep 10 gives 2 icons, and under 10 gives none
         // while the full amount is still credited.
         CurrencyIcon[] icons = new CurrencyIcon[iconCount];

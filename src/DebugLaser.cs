@@ -22,13 +22,12 @@ public class DebugLaser : MonoBehaviour {
 
 		var lineStart = ray.origin;
 		var lineEnd = TfmPlayer.position;
-		// Length is taken to the player even when the ray hits water, so the drawn line follows
-		// the ray, not the hit point.
-		var lineDist = Vector3.Distance( lineStart, lineEnd );
 		RaycastHit hit;
 		if( Physics.Raycast( ray, out hit, 30f, Layers.GetLayerMask( Layers.Water ) ) ){
 			lineEnd = hit.point;
 		}
+		// Length is taken to the water when the ray hits it, else to the player.
+		var lineDist = Vector3.Distance( lineStart, lineEnd );
 
 		Line.SetPosition( 0, ray.origin );
 		Line.SetPosition( 1, ray.origin );
@@ -41,8 +40,8 @@ public class DebugLaser : MonoBehaviour {
 			yield return null;
 			elapsed += Time.deltaTime;
 		}
-		// Uses the hit point, which stays default when the raycast missed.
-		if( Physics.OverlapSphere( hit.point, 1f, Layers.GetLayerMask( Layers.Player ) ).Length > 0 ){
+		// Checks for the player at the line's end.
+		if( Physics.OverlapSphere( lineEnd, 1f, Layers.GetLayerMask( Layers.Player ) ).Length > 0 ){
 			TfmPlayer.GetComponent<Rigidbody>().AddForce( Vector3.up * 250f, ForceMode.Impulse );
 			Debug.Log( "Hit the player" );
 		}

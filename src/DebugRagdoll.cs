@@ -93,6 +93,11 @@ public class DebugRagdoll : MonoBehaviour
                 r.useGravity = false;
                 r.isKinematic = true;
             }
+            else if(r == RagdollRoot)
+            {
+                // Off the rail the root falls again
+                r.useGravity = true;
+            }
         }
         foreach(Collider c in RagdollCol) { c.enabled = enable; }
 

@@ -120,8 +120,8 @@ public class Foe : Prop {
 			// Yield
 			yield return null;
 		}
-		// Destroy the gameObject
-		Destroy(this.gameObject);
+		// Tell listeners the foe is gone and destroy the gameObject
+		Deactivate();
 	}
 	IEnumerator Shoot () {
 		// Pause chase while shooting

@@ -63,8 +63,7 @@ public static class Giphy
 
                 var www = new WWW("https://upload.giphy.com/v1/gifs", form);
                 LogWrap.LogFormat(LogCat.Game, "Uploading {0} to {1} with tags={2}", imagePath, www.url, tags);
-                // Stop only sets a flag checked here, so the loop exits but the request itself is
-                // not cancelled.
+                // Stop sets a flag checked here; the loop exits and the request is disposed below.
                 while (!Interrupt && !www.isDone)
                 {
                     yield return null;
@@ -92,6 +91,7 @@ public static class Giphy
                         onComplete(Link);
                     }
                 }
+                www.Dispose();
             }
 
             // A missing file also falls through here silently, with no callback.

@@ -163,9 +163,9 @@ public class PlayerRagdoll : MonoBehaviour
     /// </summary>
     public void AddTorque(Vector3 torque)
     {
-        // Raises the angular velocity cap to the largest torque component so the spin is not
-        // clipped by the default cap.
-        RootRbody.maxAngularVelocity = Mathf.Max(new float[] { torque.x, torque.y, torque.z });
+        // Raises the angular velocity cap to the largest torque component, whatever its sign, so
+        // the spin is not clipped by the default cap.
+        RootRbody.maxAngularVelocity = Mathf.Max(new float[] { RootRbody.maxAngularVelocity, Mathf.Abs(torque.x), Mathf.Abs(torque.y), Mathf.Abs(torque.z) });
         RootRbody.AddTorque(torque, ForceMode.Force);
     }
 

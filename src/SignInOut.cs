@@ -30,7 +30,7 @@ public class SignInOut : MonoBehaviour
 
 	/// <summary>
 	/// The button is removed where social is unsupported, and on iOS once signed in, since it
-	/// offers no sign-out there. Only Android swaps between sign-in and sign-out labels.
+	/// offers no sign-out there. Otherwise it shows sign-out when signed in, else sign-in.
 	/// </summary>
 	private void Refresh()
 	{
@@ -42,7 +42,7 @@ public class SignInOut : MonoBehaviour
 		{
 			Destroy(gameObject);
 		}
-		else if (Application.platform == RuntimePlatform.Android)
+		else
 		{
 			if (SocialManager.IsAuth)
 			{

@@ -164,6 +164,7 @@ public class LibraryTests
 	[InlineData(13, 5, 15, 15)]
 	[InlineData(10, 5, 10, 10)]
 	[InlineData(7, 0, 7, 7)]
+	[InlineData(-7, 5, -5, -5)]
 	public void RoundUpAndRoundToStepToTheDivisor(int num, int div, int up, int to)
 	{
 		Assert.Equal(up, Util.RoundUp(num, div));
@@ -178,6 +179,7 @@ public class LibraryTests
 		Assert.True(Util.IsInRange(t, t, t.AddDays(1)) && !Util.IsInRange(t.AddTicks(-1), t, t.AddDays(1)));
 		Assert.Equal(new byte[] { 1, 2, 255 }, Util.StringToBytes(Util.BytesToString(new byte[] { 1, 2, 255 })));
 		Assert.Empty(Util.StringToBytes("Not*Base64"));
+		Assert.Equal(-1f, Util.GetMax(new List<float> { -3f, -1f }));
 		Assert.Same(EngineHost.Prefab("Crushers", "Chunks/Crushers"), Util.LoadResourceGO("Chunks/Crushers"));
 		Assert.Contains("<localisation>", Util.LoadResourceText("LocTable").text);
 		GameObject root = new GameObject("Root"), arm = new GameObject("Arm"), hand = new GameObject("Hand");
@@ -199,14 +201,17 @@ public class LibraryTests
 	public void OsVersionIsReadFromTheSystemString(RuntimePlatform platform, string os, float version, bool old)
 	{
 		string was = SystemInfo.operatingSystem;
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
 		Application.platform = platform;
 		SystemInfo.operatingSystem = os;
+		// A locale whose decimal separator is a comma reads the dotted version the same.
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 		try
 		{
 			Assert.Equal(version, Util.OsVersion());
 			Assert.Equal(old, Settings.IsOldDevice());
 		}
-		finally { SystemInfo.operatingSystem = was; }
+		finally { SystemInfo.operatingSystem = was; System.Globalization.CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
@@ -214,6 +219,23 @@ public class LibraryTests
 	{
 		Assert.Equal(1 << 10, Layers.GetLayerMask(Layers.Player));
 		Assert.Equal((1 << 9) | (1 << 10) | (1 << 13), Layers.GetLayerMask(new[] { Layers.Obstacle, Layers.Player, Layers.Boulder }));
+	}
+
+	[Fact]
+	public void InBlockersLeaveWithTheirElement()
+	{
+		EngineHost.Prefab("PnlBlocker", "PnlBlocker", typeof(RectTransform));
+		New<Canvas>();
+		TweenAlpha fade = new TweenAlpha();
+		Host.Set(fade, "Enabled", true);
+		Host.Set(fade, "Length", 1f);
+		TweenCollection tc = Build<TweenCollection>(new[] { typeof(RectTransform), typeof(CanvasGroup) }, "InBlock", true, "InAlpha", fade);
+		EngineHost.Frame();
+		Assert.NotNull(GameObject.Find("PnlBlocker(Clone)"));
+		UnityEngine.Object.Destroy(tc.gameObject);
+		EngineHost.Frames(2);
+		Assert.Null(GameObject.Find("PnlBlocker(Clone)"));
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	private static DebugPrefs Prefs()
@@ -332,7 +354,9 @@ public class LibraryTests
 		},
 		["DebugLaser"] = () =>
 		{
-			Transform player = new GameObject("Player", typeof(Rigidbody)).transform;
+			// The laser misses the water and hits the player at the line's end.
+			Transform player = new GameObject("Player", typeof(Rigidbody), typeof(BoxCollider)).transform;
+			player.gameObject.layer = Layers.Player;
 			player.position = new Vector3(0f, 0f, 10f);
 			LineRenderer line = New<LineRenderer>();
 			DebugLaser laser = Build<DebugLaser>(null, "TfmPlayer", player, "Line", line);
@@ -343,6 +367,7 @@ public class LibraryTests
 			EngineHost.Frames(40);
 			Assert.False(line.enabled);
 			Assert.Equal(1f, laser.transform.forward.z, 3);
+			Assert.Equal(250f, player.GetComponent<Rigidbody>().velocity.y);
 		},
 		["DebugRagdoll"] = () =>
 		{
@@ -369,6 +394,8 @@ public class LibraryTests
 			Input.SetMouseButton(0, true);
 			EngineHost.Frames(10, 0.02f);
 			Assert.True(rig.transform.position.x > 0f && rail.position.x == rig.transform.position.x);
+			doll.Activate();
+			Assert.True(hub.useGravity && !hub.isKinematic);
 		},
 		["DebugScream"] = () =>
 		{
@@ -446,6 +473,12 @@ public class LibraryTests
 			Assert.Equal(Vector3.up, placed.up);
 			ground.enabled = false;
 			Assert.Contains("did not hit anything", Logged(decal.Activate));
+			// On a wall to the right the decal spins about the wall's normal and stays flat on it.
+			New<BoxCollider>().transform.position = new Vector3(3f, 2f, 0f);
+			Host.Set(decal, "RayDirection", Vector3.right);
+			Host.Set(decal, "RotOffset", 90f);
+			decal.Activate();
+			Assert.True(((GameObject)Host.Get(decal, "Decal")).transform.up == Vector3.left);
 		},
 		["ParticleOneshot"] = () =>
 		{

@@ -221,17 +221,23 @@ public class RunTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// The foe prefab FoeManager loads.
+	private static void RegisterFoe()
+	{
+		GameObject foe = EngineHost.Prefab("Foe", ResourceNames.Get(PropRsc.Foe), typeof(LineRenderer));
+		Foe f = foe.AddComponent<Foe>();
+		Host.Set(f, "RscMesh", PropRsc.Foe);
+		Host.Set(f, "PfbCharge", EngineHost.Prefab("Charge"));
+		Host.Set(f, "PfbExplode", EngineHost.Prefab("Explode"));
+	}
+
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
 	public void AFoeSpawnsOnAnIdlePlayerAndItsLaserKnocksOutOrEatsTheShield(bool shield)
 	{
 		PlayerPrefs.SetString("ffc60000", Crypto.EncryptInt32(shield ? 2 : 0));
-		GameObject foe = EngineHost.Prefab("Foe", ResourceNames.Get(PropRsc.Foe), typeof(LineRenderer));
-		Foe f = foe.AddComponent<Foe>();
-		Host.Set(f, "RscMesh", PropRsc.Foe);
-		Host.Set(f, "PfbCharge", EngineHost.Prefab("Charge"));
-		Host.Set(f, "PfbExplode", EngineHost.Prefab("Explode"));
+		RegisterFoe();
 		RunScene.Build();
 		bool spawned = false, knockout = false;
 		EventManager.OnFoe += e => spawned |= e.Spawned;
@@ -245,6 +251,26 @@ public class RunTests
 		Assert.True(spawned);
 		Assert.Equal(!shield, knockout);
 		Assert.False(ps.ShieldActive);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void AFoeThePlayerOutrunsRetreatsAndReportsItIsGone()
+	{
+		RegisterFoe();
+		RunScene.Build();
+		bool? present = null;
+		EventManager.OnFoe += e => present = e.Spawned;
+		RunScene.Start();
+		RunTo(2f);
+		RunScene.Touch(false);
+		for (int i = 0; i < 600 && present == null; i++) { RunScene.Run(1, 1f / 30f); }
+		Assert.True(present);
+
+		RunTo(RunScene.Player.transform.position.x + 10f);
+		for (int i = 0; i < 600 && present == true; i++) { RunScene.Run(1, 1f / 30f); }
+		Assert.False(present);
+		Assert.Null(Object.FindObjectOfType<Foe>());
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

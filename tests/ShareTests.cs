@@ -166,6 +166,10 @@ public class ShareTests
 
 		Assert.False(capAnim.IsCapturing);
 		Assert.Null(capAnim.Textures);
+		// With no frames left, saving renders nothing and ends.
+		capAnim.SaveToGif();
+		EngineHost.Frame();
+		Assert.False(capAnim.IsRendering);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

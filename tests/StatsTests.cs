@@ -146,20 +146,28 @@ public class StatsTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	[Fact]
-	public void SignInOutButtonSignsInThenOut()
+	// The scene's sign-in button, started on the platform with auto sign-in off.
+	private static SignInOut SignButton(RuntimePlatform platform, out LocText label)
 	{
 		PlayerPrefs.SetInt("ffc08000", 0);
-		Social.ArmSignIn(true, "Ann", "ann-1");
 		Settings.Xiaomi = false;
-		Boot(GameMode.Endless, RuntimePlatform.Android);
+		Boot(GameMode.Endless, platform);
 		new GameObject("Versus").AddComponent<Versus>().tag = "Versus";
 		SignInOut sign = Host.Add<SignInOut>();
 		Host.Set(sign, "BtnSign", sign.gameObject.AddComponent<Button>());
 		Host.Set(sign, "ImgSign", sign.gameObject.AddComponent<Image>());
-		LocText label = new GameObject("Label", typeof(Text)).AddComponent<LocText>();
+		label = new GameObject("Label", typeof(Text)).AddComponent<LocText>();
 		Host.Set(sign, "LocSign", label);
 		EngineHost.Frame();
+		return sign;
+	}
+
+	[Fact]
+	public void SignInOutButtonSignsInThenOut()
+	{
+		Social.ArmSignIn(true, "Ann", "ann-1");
+		LocText label;
+		SignInOut sign = SignButton(RuntimePlatform.Android, out label);
 		Assert.Equal("Sign in", label.GetComponent<Text>().text);
 		Assert.StartsWith("Player ", PhotonNetwork.playerName);
 
@@ -175,6 +183,24 @@ public class StatsTests
 		Assert.StartsWith("Player ", PhotonNetwork.playerName);
 		Assert.Equal("Sign in", label.GetComponent<Text>().text);
 		Assert.Equal(0, PlayerPrefs.GetInt("ffc08000"));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void OnIosARefusedSignInOffersSignInAgainAndASignInRemovesTheButton()
+	{
+		LocText label;
+		SignInOut sign = SignButton(RuntimePlatform.IPhonePlayer, out label);
+		sign.ClkSign();
+		EngineHost.Frames(35, 0.1f);
+		Assert.False(SocialManager.IsAuth);
+		Assert.Equal("Sign in", label.GetComponent<Text>().text);
+
+		Social.ArmSignIn(true, "Ann", "ann-1");
+		sign.ClkSign();
+		EngineHost.Frames(35, 0.1f);
+		Assert.True(SocialManager.IsAuth);
+		Assert.True(sign == null);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

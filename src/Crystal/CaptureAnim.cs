@@ -20,7 +20,7 @@ namespace Crystal {
         private GifEncoder Encoder;
         private Thread RenderThread;
 
-        private bool StopThread;
+        private volatile bool StopThread;
 
         public Texture2D[] Textures { get; private set; }
         public bool IsRendering { get; private set; }
@@ -108,7 +108,8 @@ namespace Crystal {
                 while (IsCapturing) yield return null;
 
                 string savePath = GetSavePath() + ".gif";
-                GifFrame[] frames = new GifFrame[Textures.Length];
+                // Only the frames captured are saved: none before Activate, fewer after an early stop.
+                GifFrame[] frames = new GifFrame[Textures == null ? 0 : Idx];
                 for (int i = 0; i < frames.Length; i++) {
                     frames[i] = new GifFrame() {
                         Width = Textures[i].width,
@@ -117,11 +118,12 @@ namespace Crystal {
                     };
                 }
 
-                if (StopThread) {
+                if (StopThread || frames.Length == 0) {
                     IsRendering = false;
                 } else {
                     RenderThread = new Thread(delegate () {
-                        SaveToGifThr(savePath, frames);
+                        try { SaveToGifThr(savePath, frames); }
+                        catch (Exception e) { IsRendering = false; LogWrap.LogError(e.ToString()); }
                     });
                     RenderThread.Start();
                 }
@@ -139,12 +141,12 @@ namespace Crystal {
 
             int i = 0;
             LogWrap.LogFormat(LogCat.Crystal, "Beginning anim render at {0} with quality {1}", System.DateTime.Now, Quality);
-            while (!StopThread && Textures != null && i < Textures.Length) {
+            while (!StopThread && Textures != null && i < frames.Length) {
                 if (i == 1)
                     Encoder.SetDelay(Mathf.RoundToInt(Interval * 1000));
                 Encoder.AddFrame(frames[i]);
 
-                Progress = (float)i / Textures.Length;
+                Progress = (float)i / frames.Length;
                 i++;
             }
             Encoder.Finish();

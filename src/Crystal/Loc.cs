@@ -57,6 +57,8 @@ namespace Crystal
 
 		public static string Get (string key)
 		{
+			// Lazy load first, so the saved language is read before it is used.
+			if (Table == null) { Init (); }
 			return Get (key, Lang);
 		}
 

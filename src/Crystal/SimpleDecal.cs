@@ -51,9 +51,8 @@ namespace Crystal
             {
                 // Aligns the decal's up axis with the surface normal.
                 Decal = Instantiate (PfbDecal, hit.point + (hit.normal * Offset), Quaternion.FromToRotation (Vector3.up, hit.normal));
-                // Spins about the surface normal; Rotate defaults to local space, so this uses the
-                // up vector as a local axis.
-                Decal.transform.Rotate (Decal.transform.up, RotOffset);
+                // Spins about the surface normal, the decal's local up axis.
+                Decal.transform.Rotate (Vector3.up, RotOffset);
             }
             else
             {

@@ -37,6 +37,7 @@ namespace Crystal
         private RectTransform RectTfm;
         private CanvasGroup CanvasGrp;
         private string RscBlocker = "PnlBlocker";
+        private GameObject[] Blockers = new GameObject[0];
 
         private void Awake()
         {
@@ -78,6 +79,12 @@ namespace Crystal
             if (!InScale.IsEnabled) { LoopScale.SnapToFrom(); }
             if (!InAlpha.IsEnabled) { LoopAlpha.SnapToFrom(); }
             if (!InColor.IsEnabled) { LoopColor.SnapToFrom(); }
+        }
+
+        private void OnDisable()
+        {
+            // The in tweens stop with the element, so blockers still up are released here.
+            foreach (GameObject blocker in Blockers) { Destroy(blocker); }
         }
 
         public void Deactivate()
@@ -183,17 +190,17 @@ namespace Crystal
                 // One blocker goes on every canvas present now, so input elsewhere is held during
                 // the entry too. Canvases added later are not covered.
                 Canvas[] canvases = FindObjectsOfType<Canvas>();
-                GameObject[] blockers = new GameObject[canvases.Length];
+                Blockers = new GameObject[canvases.Length];
                 for (int i = 0; i < canvases.Length; i++)
                 {
-                    blockers[i] = SpawnBlocker(canvases[i]);
+                    Blockers[i] = SpawnBlocker(canvases[i]);
                 }
 
                 yield return new WaitForSeconds(GetMaxInTime());
 
-                for (int i = 0; i < blockers.Length; i++)
+                for (int i = 0; i < Blockers.Length; i++)
                 {
-                    Destroy(blockers[i]);
+                    Destroy(Blockers[i]);
                 }
             }
         }

@@ -108,7 +108,10 @@ namespace Crystal
                 Color32 endCol = Colors[Colors.Length - 1];
                 foreach (Graphic gfx in Gfx)
                 {
-                    gfx.color = endCol;
+                    if (gfx != null)
+                    {
+                        gfx.color = endCol;
+                    }
                 }
                 AudioWrap.Play(AudCat.Sfx, AudEnd, OnEnd);
 

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
@@ -89,6 +90,7 @@ namespace Crystal
 				connected = true;
 				Debug.LogFormat ("<color=green><b>Successful</b></color> hit on {0} after {1}s (Internet is connected)\n {2}", url, Time.time - startTime, www.text);
 			}
+			www.Dispose ();
 			action (connected);
 		}
 
@@ -118,24 +120,23 @@ namespace Crystal
 					// SystemInfo.operatingSystem; any other layout throws, is caught below and
 					// leaves 0.
 					var android = osString.Split (' ') [2];
-					// Convert.ToSingle uses the current culture, so on a locale with a comma
-					// decimal separator "8.1" may fail to parse and the result stays 0.
-					version = Convert.ToSingle (ShortVersion (android));
+					// Parsed with the invariant culture, so "8.1" reads the same on any locale.
+					version = Convert.ToSingle (ShortVersion (android), CultureInfo.InvariantCulture);
 					break;
 				case RuntimePlatform.IPhonePlayer:
 					var ios = osString.Split (' ') [1];
-					version = Convert.ToSingle (ShortVersion (ios));
+					version = Convert.ToSingle (ShortVersion (ios), CultureInfo.InvariantCulture);
 					break;
 				case RuntimePlatform.OSXEditor:
 				case RuntimePlatform.OSXPlayer:
 					var osx = osString.Split (' ') [3];
-					version = Convert.ToSingle (ShortVersion (osx));
+					version = Convert.ToSingle (ShortVersion (osx), CultureInfo.InvariantCulture);
 					break;
 				case RuntimePlatform.WindowsPlayer:
 				case RuntimePlatform.WindowsEditor:
 					// Takes the text inside the first pair of parentheses as the Windows version.
 					var win = osString.Split ('(') [1].Split (')') [0];
-					version = Convert.ToSingle (ShortVersion (win));
+					version = Convert.ToSingle (ShortVersion (win), CultureInfo.InvariantCulture);
 					break;
 				default:
 					LogWrap.LogError ("Unhandled operating system version for " + platform);
@@ -330,9 +331,8 @@ namespace Crystal
 
 		public static float GetMax (List<float> values)
 		{
-			// Starting from 0 means a list of only negative values returns 0, the same result as
-			// an empty list.
-			float max = 0;
+			// An empty list returns 0.
+			float max = values.Count > 0 ? values [0] : 0;
 			if (values.Count > 0) {
 				for (int i = 0; i < values.Count; i++) {
 					max = Mathf.Max (max, values [i]);
@@ -355,14 +355,14 @@ namespace Crystal
 
 		public static int RoundUp (int num, int divisor)
 		{
-			// For negative num the C# remainder is negative, so RoundUp(-7, 5) gives -7 + (5 + 2)
-			// = 0 rather than -5.
-			return (divisor == 0 || num % divisor == 0) ? num : num + (divisor - (num % divisor));
+			// For negative num the C# remainder is negative, so the step is taken modulo the divisor:
+			// RoundUp(-7, 5) gives -7 + (7 % 5) = -5.
+			return (divisor == 0 || num % divisor == 0) ? num : num + (divisor - (num % divisor)) % divisor;
 		}
 
 		public static float RoundUp (float num, float divisor)
 		{
-			return (divisor == 0 || num % divisor == 0) ? num : num + (divisor - (num % divisor));
+			return (divisor == 0 || num % divisor == 0) ? num : num + (divisor - (num % divisor)) % divisor;
 		}
 
 		#endregion
@@ -454,9 +454,8 @@ namespace Crystal
 		public static Sprite[] LoadResourceSprites (string name)
 		{
 			var loaded = Resources.LoadAll<Sprite> (name);
-			// LoadAll gives an empty array, not null, when nothing is found, so this error is not
-			// logged for a missing path.
-			if (loaded == null) {
+			// LoadAll gives an empty array, not null, when nothing is found.
+			if (loaded == null || loaded.Length == 0) {
 				LogResourceError (name);
 			}
 			return loaded;
@@ -518,9 +517,9 @@ namespace Crystal
 		public static bool IsBase64String (string s)
 		{
 			s = s.Trim ();
-			// Length must be a multiple of four; this accepts an empty string and up to three
-			// padding characters, though valid Base64 has at most two.
-			return (s.Length % 4 == 0) && Regex.IsMatch (s, @"^[a-zA-Z0-9\+/]*={0,3}$", RegexOptions.None);
+			// Length must be a multiple of four; this accepts an empty string and up to two
+			// padding characters.
+			return (s.Length % 4 == 0) && Regex.IsMatch (s, @"^[a-zA-Z0-9\+/]*={0,2}$", RegexOptions.None);
 		}
 
 		public static string ListToString<T> (List<T> list, string separator)

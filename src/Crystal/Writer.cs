@@ -55,7 +55,7 @@ namespace Crystal
 		/// If 'hidden' is passed true during construct, files are hidden after writing.
 		/// Keeps record of all created files. 
 		/// </summary>
-		/// <returns>The file path that was written to</returns>
+		/// <returns>The file path that was written to, or empty if writing failed</returns>
 		public string WriteFile (string filename, string contents)
 		{
 			var path = GetPath (filename);
@@ -80,8 +80,10 @@ namespace Crystal
 				}
 			} catch (IOException) {
 				LogWrap.LogError ("Please close the file and try again - " + path);
+				path = string.Empty;
 			} catch (Exception e) {
 				LogWrap.LogError (e.ToString ());
+				path = string.Empty;
 			}
 			return path;
 		}

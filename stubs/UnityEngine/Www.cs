@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -44,8 +45,8 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Starts the request when made; a coroutine yielding it waits until it completes.</summary>
-	public class WWW : CustomYieldInstruction
+	/// <summary>Starts the request when made; a coroutine yielding it waits until it completes; Dispose cancels it.</summary>
+	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		private static readonly HttpClient Client = new HttpClient();
 
@@ -56,6 +57,7 @@ namespace UnityEngine
 		public static int LocalPort;
 
 		private readonly Task Request;
+		private readonly CancellationTokenSource Cancel = new CancellationTokenSource();
 		private byte[] Body;
 		private string Error;
 		private bool Sent;
@@ -99,10 +101,10 @@ namespace UnityEngine
 		{
 			try
 			{
-				using (HttpResponseMessage resp = await Client.SendAsync(msg).ConfigureAwait(false))
+				using (HttpResponseMessage resp = await Client.SendAsync(msg, Cancel.Token).ConfigureAwait(false))
 				{
 					Sent = true;
-					Body = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+					Body = await resp.Content.ReadAsByteArrayAsync(Cancel.Token).ConfigureAwait(false);
 					if (!resp.IsSuccessStatusCode)
 					{
 						Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
@@ -113,6 +115,11 @@ namespace UnityEngine
 			{
 				Error = e.InnerException != null ? e.InnerException.Message : e.Message;
 			}
+		}
+
+		public void Dispose()
+		{
+			Cancel.Cancel();
 		}
 
 		private static Uri Redirect(Uri uri)
