@@ -11,7 +11,7 @@ namespace Crystal
         void Awake()
         {
             // The label shows five times the coin multiplier, so a multiplier of 2 reads "+10".
-            Set("+" + (Coins.Mult * 5));
+            Set("+" + (Coins.Mult * Coins.Mega));
         }
     }
 }

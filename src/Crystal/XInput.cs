@@ -79,12 +79,11 @@ namespace Crystal
                 count = Input.touchCount;
             else
             {
-                // Buttons 0, 1 and 2 are the same as LMB, RMB and MMB.
-                if (Input.GetMouseButton(0))
+                if (Input.GetMouseButton(LMB))
                     count++;
-                if (Input.GetMouseButton(1))
+                if (Input.GetMouseButton(RMB))
                     count++;
-                if (Input.GetMouseButton(2))
+                if (Input.GetMouseButton(MMB))
                     count++;
             }
             return count;
@@ -106,11 +105,11 @@ namespace Crystal
             }
             else
             {
-                if (Input.GetMouseButtonDown(0))
+                if (Input.GetMouseButtonDown(LMB))
                     count++;
-                if (Input.GetMouseButtonDown(1))
+                if (Input.GetMouseButtonDown(RMB))
                     count++;
-                if (Input.GetMouseButtonDown(2))
+                if (Input.GetMouseButtonDown(MMB))
                     count++;
             }
             return count;
@@ -134,11 +133,11 @@ namespace Crystal
             }
             else
             {
-                if (Input.GetMouseButtonUp(0))
+                if (Input.GetMouseButtonUp(LMB))
                     count++;
-                if (Input.GetMouseButtonUp(1))
+                if (Input.GetMouseButtonUp(RMB))
                     count++;
-                if (Input.GetMouseButtonUp(2))
+                if (Input.GetMouseButtonUp(MMB))
                     count++;
             }
             return count;
