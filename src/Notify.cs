@@ -36,20 +36,19 @@ public static class Notify
 
 	public static bool IsRegistered()
 	{
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	public static void Schedule(double secs, string locKey)
 	{
-		bool flag = !Settings.GetNotifyRequested();
+		bool firstRequest = !Settings.GetNotifyRequested();
 
 		if (!Settings.GetNotifyRequested())
 		{
 			Register();
 			Settings.SetNotifyRequested();
 		}
-		if ((Settings.GetNotify() && IsRegistered()) || flag)
+		if ((Settings.GetNotify() && IsRegistered()) || firstRequest)
 		{
 			NotificationManager.SendWithAppIcon(TimeSpan.FromSeconds(secs), Title, Loc.Get(locKey), new Color(0.486f, 0.808f, 1f), NotificationIcon.Star);
 			LogWrap.LogFormat(LogCat.Game, "Scheduled a notification to occur {0}s from now", secs);

@@ -36,12 +36,12 @@ public class Obstacle : ThemedAsset
 		if (IsPlatform)
 		{
 			base.tag = "Untagged";
-			Layers.SetLayer(base.gameObject, 8, true);
+			Layers.SetLayer(base.gameObject, Layers.Environment, true);
 		}
 		else
 		{
 			base.tag = "Obstacle";
-			Layers.SetLayer(base.gameObject, 9, true);
+			Layers.SetLayer(base.gameObject, Layers.Obstacle, true);
 		}
 	}
 

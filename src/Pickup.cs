@@ -64,7 +64,7 @@ public class Pickup : ThemedAsset
 				Coins.Add(Coins.Mult);
 				break;
 			case PickupRsc.MegaCoin:
-				Coins.Add(5 * Coins.Mult);
+				Coins.Add(Coins.Mega * Coins.Mult);
 				SocialManager.ReportAchievement("ACHIEVEMENT_ID", 100d, false);
 				break;
 			case PickupRsc.Shield:

@@ -67,18 +67,18 @@ public class Player : MonoBehaviour
 
 	private void InitPhysics()
 	{
-		Rigidbody component = GetComponent<Rigidbody>();
-		CapsuleCollider component2 = GetComponent<CapsuleCollider>();
-		component.mass = 50f;
-		component.drag = 1f;
-		component.interpolation = RigidbodyInterpolation.None;
-		component.isKinematic = false;
+		Rigidbody rb = GetComponent<Rigidbody>();
+		CapsuleCollider capsule = GetComponent<CapsuleCollider>();
+		rb.mass = 50f;
+		rb.drag = 1f;
+		rb.interpolation = RigidbodyInterpolation.None;
+		rb.isKinematic = false;
 		// Frozen rotation keeps the capsule upright, and the collider spans 0 to 1.2 in height
 		// around center y 0.6.
-		component.freezeRotation = true;
-		component2.center = new Vector3(0f, 0.6f, 0f);
-		component2.radius = 0.2f;
-		component2.height = 1.2f;
+		rb.freezeRotation = true;
+		capsule.center = new Vector3(0f, 0.6f, 0f);
+		capsule.radius = 0.2f;
+		capsule.height = 1.2f;
 		base.transform.position = StartPos;
 		base.transform.rotation = StartRot;
 		base.transform.localScale = Vector3.one;

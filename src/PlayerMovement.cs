@@ -129,11 +129,11 @@ public class PlayerMovement : MonoBehaviour
             Rbody.MovePosition(transform.position + (transform.forward * RunSpeed * Time.deltaTime));
         }
 
-        // Grounded is true when a 0.25 m sphere, 0.1 m above the pivot, overlaps layer 8; this
+        // Grounded is true when a 0.25 m sphere, 0.1 m above the pivot, overlaps the Environment layer; this
         // runs even during alignment.
-        bool res = Physics.OverlapSphere(transform.position + new Vector3(0, 0.1f, 0), 0.25f, Layers.GetLayerMask(8)).Length > 0;
+        bool grounded = Physics.OverlapSphere(transform.position + new Vector3(0, 0.1f, 0), 0.25f, Layers.GetLayerMask(Layers.Environment)).Length > 0;
 
-        Anim.SetBool(HashGrounded, res);
+        Anim.SetBool(HashGrounded, grounded);
     }
 
     /// <summary>
@@ -253,11 +253,11 @@ public class PlayerMovement : MonoBehaviour
     {
         // Any non-zero value enables root motion; an int parameter allows the call from animation
         // events.
-        bool flag = enable == 0 ? false : true;
+        bool rootMotion = enable == 0 ? false : true;
 
-        Anim.applyRootMotion = flag;
-        Rbody.isKinematic = flag;
-        Rbody.useGravity = !flag;
+        Anim.applyRootMotion = rootMotion;
+        Rbody.isKinematic = rootMotion;
+        Rbody.useGravity = !rootMotion;
     }
 
     public void ShieldConsumed(bool playerSurvived)

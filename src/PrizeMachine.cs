@@ -177,7 +177,7 @@ public class PrizeMachine : MonoBehaviour
 
         // First win is second avatar
         int unlock = 0;
-        Coins.Subtract(500);
+        Coins.Subtract(WinPrize.CoinsReq);
         if (!Avatars.IsUnlockOwned(1))
         {
             unlock = 1;
