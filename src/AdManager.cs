@@ -11,9 +11,6 @@ public class AdManager : MonoBehaviour
 	// ------------------------------------------------------------------------
 	
 	public static bool DebugMode = false; // whether to show test ads every time
-	/// <summary>
-	/// TestMode is a const false and is not read anywhere in this class.
-	/// </summary>
 	public const bool TestMode = false; // QA only, shouldn't ever need in committed code
 
 	public const string VideoCoinsId = "video_coins"; // Unity video ad from offer-wall button
@@ -107,9 +104,8 @@ public class AdManager : MonoBehaviour
 		if(Advertisement.isSupported && !Settings.Amazon)
 		{
 			Advertisement.debugMode = DebugMode;
-			// The second argument passes false for the ad network's test mode, and test ads depend
-			// only on debugMode.
-			Advertisement.Initialize(GameIdUnity, false);
+			// TestMode is off for the ad network, and test ads depend only on debugMode.
+			Advertisement.Initialize(GameIdUnity, TestMode);
 			LogWrap.LogFormat(LogCat.Game, "Unity Ads is v{0} with UserId {1}", Advertisement.version, UserId);
 		}
 	}

@@ -67,9 +67,9 @@ public class BigBallTrigger : Trigger
 
     private void Bounce(Collision c)
     {
-        // Layer 10 is the only layer that bounces; the contact still counts toward the limit
+        // The player layer is the only layer that bounces; the contact still counts toward the limit
         // before the player components are looked up.
-        if (IsConsumed || c.gameObject.layer != 10 || Time.time <= LastCollision + MutexTime)
+        if (IsConsumed || c.gameObject.layer != Layers.Player || Time.time <= LastCollision + MutexTime)
         {
             return; //pass through
         }
@@ -95,8 +95,8 @@ public class BigBallTrigger : Trigger
             // sweet band and bounces.
             float AngleTest = Vector3.Angle(new Vector3(1, 0, 0), BounceDirection);
 
-            GameObject neat = Instantiate(Vfx.PfbBigBallHit, Contact.point, Quaternion.LookRotation(-Contact.normal));
-            neat.transform.SetParent(transform);
+            GameObject hitVfx = Instantiate(Vfx.PfbBigBallHit, Contact.point, Quaternion.LookRotation(-Contact.normal));
+            hitVfx.transform.SetParent(transform);
 
             CW.Play(CA.Sfx, AudioSrc, Clip);
 

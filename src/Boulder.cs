@@ -4,7 +4,7 @@ public class Boulder : Mover
 	{
 		base.Awake();
 		base.tag = "Obstacle";
-		// Layer 13 replaces the platform or obstacle layer that base.Awake just set.
-		Layers.SetLayer(base.gameObject, 13, true);
+		// The Boulder layer replaces the platform or obstacle layer that base.Awake just set.
+		Layers.SetLayer(base.gameObject, Layers.Boulder, true);
 	}
 }

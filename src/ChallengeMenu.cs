@@ -25,7 +25,7 @@ public class ChallengeMenu : MonoBehaviour
     public void Set(Chal type, int logicalLevelId)
     {
         // Acknowledges whether the notification is celebrating completion of a harder part of a 20 level challenge.
-        if(logicalLevelId % 10 != 0)
+        if(logicalLevelId % Challenge.Milestone != 0)
         {
             ImgHard.enabled = false;
         }

@@ -12,7 +12,7 @@ public class ChallengeWin : MonoBehaviour {
 		// mega-coin check or it never fires.
 		if (level % 50 == 0) {
 			SpnPickup.SetRsc(PickupRsc.Shield);
-		} else if (level % 10 == 0) {
+		} else if (level % Challenge.Milestone == 0) {
 			SpnPickup.SetRsc(PickupRsc.MegaCoin);
 		} else {
 			SpnPickup.SetRsc(PickupRsc.Coin);

@@ -112,7 +112,7 @@ public class DebugPrefs : MonoBehaviour
     public void ClkResetOptions()
     {
         // Reset
-        PlayerPrefs.DeleteKey("Loc");
+        PlayerPrefs.DeleteKey(Crystal.Loc.PlayerPrefKey);
         // Deleting a key makes the game fall back to its default for that option on the next read.
         PlayerPrefs.DeleteKey("ffc08000");
         PlayerPrefs.DeleteKey("ffc25000");
@@ -181,7 +181,7 @@ public class DebugPrefs : MonoBehaviour
     public void ClkSetAvatars()
     {
         // Set to unlocked
-        BitArray unlocks = new BitArray(512, true);
+        BitArray unlocks = new BitArray(Avatars.UnlocksSize, true);
         // The value is stored encrypted, so writing a plain string to this key would not read back
         // as unlocks.
         PlayerPrefs.SetString("ffc80000", Crystal.Crypto.EncryptBitArray(unlocks));

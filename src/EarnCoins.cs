@@ -41,9 +41,9 @@ public class EarnCoins : Incentive
 
 	protected override void Activate()
 	{
-		if (AdManager.IsVideoReady("video_coins"))
+		if (AdManager.IsVideoReady(AdManager.VideoCoinsId))
 		{
-			AdManager.ShowVideo("video_coins");
+			AdManager.ShowVideo(AdManager.VideoCoinsId);
 		}
 		else
 		{
@@ -61,7 +61,7 @@ public class EarnCoins : Incentive
 			Claims++;
 
 			// Pays 200 to 299 coins, rounded up to a multiple of ten.
-			EventManager.FireCoinShower(new CoinShowerEventArgs(Util.RoundUp(Random.Range(200, 300), 10), 0, true));
+			EventManager.FireCoinShower(new CoinShowerEventArgs(Util.RoundUp(Random.Range(200, 300), CoinRounding), 0, true));
 
 			FireReward();
 		}
@@ -71,6 +71,6 @@ public class EarnCoins : Incentive
 	{
 		// All of these must hold: cooldown done, under five claims, ads supported and the video
 		// loaded.
-		return AdManager.IsCooldownComplete() && (Claims < 5) && AdManager.IsSupported() && AdManager.IsVideoReady("video_coins");
+		return AdManager.IsCooldownComplete() && (Claims < 5) && AdManager.IsSupported() && AdManager.IsVideoReady(AdManager.VideoCoinsId);
 	}
 }

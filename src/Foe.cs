@@ -138,7 +138,7 @@ public class Foe : Prop {
 		float lineDist = Vector3.Distance(lineStart, lineEnd);
 		// Create charging particle effect
 		float chargeTime = 3f;
-		GameObject charge = Instantiate(PfbCharge, lineOrigin, Quaternion.identity) as GameObject;
+		GameObject charge = Instantiate(PfbCharge, lineOrigin, Quaternion.identity);
 		charge.transform.SetParent(transform, true);
 		// Cache the particle systems
 		ParticleSystem[] pss = charge.GetComponentsInChildren<ParticleSystem>();
@@ -191,7 +191,7 @@ public class Foe : Prop {
 			main.startSize = 0f;
 		}
 		// Spawn explosion particle effect
-		GameObject explode = Instantiate(PfbExplode, lineEnd, Quaternion.identity) as GameObject;
+		GameObject explode = Instantiate(PfbExplode, lineEnd, Quaternion.identity);
 		explode.transform.SetParent(transform, true);
 		// Create explosion sound
 		AudExplode = new GameObject("FoeAudExplode");
@@ -224,7 +224,7 @@ public class Foe : Prop {
 		else {
 			PlayerRagdoll ragdoll = GameObject.FindWithTag("Player").GetComponent<PlayerRagdoll>();
 			if(ragdoll != null && !ragdoll.IsRagdolled) {
-					SocialManager.ReportAchievement("UNTOUCHABLE_ACHIEVEMENT_ID", 100.0f, false);
+					SocialManager.ReportAchievement("UNTOUCHABLE_ACHIEVEMENT_ID", SocialManager.ProgressComplete, false);
 			}
 		}
 		// Destroy the AudExplode - this is done after the if-statement, as you cannot play a sound on a destroyed AudioSource

@@ -86,7 +86,7 @@ public class FreeGift : IncentiveTimed
 
         // Free gift dependent on second avatar existence
         EventManager.FireCoinShower(new CoinShowerEventArgs(NeedsSecondAvatar()
-            ? 500 // Guaranteed second avatar
+            ? WinPrize.CoinsReq // Guaranteed second avatar
             : Crystal.Util.RoundUp(UnityEngine.Random.Range(200, 300), CoinRounding),
             0, true));
         FireReward();
@@ -131,6 +131,6 @@ public class FreeGift : IncentiveTimed
     /// </summary>
     static bool NeedsSecondAvatar()
     {
-        return !Avatars.IsUnlockOwned(1) && Coins.Total < 500;
+        return !Avatars.IsUnlockOwned(Avatars.OopsGirlIdx) && Coins.Total < WinPrize.CoinsReq;
     }
 }

@@ -37,12 +37,12 @@ public class GoalTrigger : Trigger
         //spawn confetti and play audio
         foreach(Transform t in TfmVfx)
         {
-            GameObject neat = Instantiate(Vfx.PfbConfetti, t.position, t.rotation);
-            neat.transform.SetParent(transform);
+            GameObject confetti = Instantiate(Vfx.PfbConfetti, t.position, t.rotation);
+            confetti.transform.SetParent(transform);
         }
 
         AudVfx.Play();
 
-        SocialManager.ReportAchievement("YOUR_ACHIEVEMENT_ID_SAVE_THE_WORLD", 100d, false);
+        SocialManager.ReportAchievement("YOUR_ACHIEVEMENT_ID_SAVE_THE_WORLD", SocialManager.ProgressComplete, false);
     }    
 }

@@ -65,7 +65,7 @@ public class Pickup : ThemedAsset
 				break;
 			case PickupRsc.MegaCoin:
 				Coins.Add(Coins.Mega * Coins.Mult);
-				SocialManager.ReportAchievement("ACHIEVEMENT_ID", 100d, false);
+				SocialManager.ReportAchievement("ACHIEVEMENT_ID", SocialManager.ProgressComplete, false);
 				break;
 			case PickupRsc.Shield:
 				Shields.Add(Shields.Mult);

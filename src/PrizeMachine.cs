@@ -146,7 +146,7 @@ public class PrizeMachine : MonoBehaviour
             RewardModel.GetComponentInChildren<MeshRenderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
 
             // Achievement for winning a shield
-            SocialManager.ReportAchievement("YOUR_ACHIEVEMENT_ID", 100, false);
+            SocialManager.ReportAchievement("YOUR_ACHIEVEMENT_ID", SocialManager.ProgressComplete, false);
         }
         // Avatar
         else
@@ -178,9 +178,9 @@ public class PrizeMachine : MonoBehaviour
         // First win is second avatar
         int unlock = 0;
         Coins.Subtract(WinPrize.CoinsReq);
-        if (!Avatars.IsUnlockOwned(1))
+        if (!Avatars.IsUnlockOwned(Avatars.OopsGirlIdx))
         {
-            unlock = 1;
+            unlock = Avatars.OopsGirlIdx;
         }
         // Otherwise a random avatar
         else
@@ -191,7 +191,7 @@ public class PrizeMachine : MonoBehaviour
         AvatarDef avatar = Avatars.GetDefinition(unlock);
 
         // Award shields if owned, purchasable or a gift other than the second avatar
-        if (Avatars.IsUnlockOwned(unlock) || avatar.Lock == AvatarLock.Purchase || (avatar.Lock == AvatarLock.Gift && unlock != 1))
+        if (Avatars.IsUnlockOwned(unlock) || avatar.Lock == AvatarLock.Purchase || (avatar.Lock == AvatarLock.Gift && unlock != Avatars.OopsGirlIdx))
         {
             EventManager.FireShieldShower(new ShieldShowerEventArgs(Random.Range(2, 5), 0, true));
 

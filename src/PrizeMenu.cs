@@ -39,6 +39,6 @@ public class PrizeMenu : MonoBehaviour
     {
         BtnDone.gameObject.SetActive(true);
 
-        SocialManager.ReportAchievement("ACHIEVEMENT_ID_PLACEHOLDER", 100.0d, false);
+        SocialManager.ReportAchievement("ACHIEVEMENT_ID_PLACEHOLDER", SocialManager.ProgressComplete, false);
     }
 }

@@ -73,8 +73,7 @@ public static class Settings
 			IsHighQuality = Convert.ToBoolean(PlayerPrefs.GetInt("ffc30000", IsOldDevice() ? QualityLow : QualityHigh));
 			SetHighDetail(IsHighQuality);
 
-			// QualityHigh is 1 here, so notifications default to on.
-			IsNotify = Convert.ToBoolean(PlayerPrefs.GetInt("ffc46000", QualityHigh));
+			IsNotify = Convert.ToBoolean(PlayerPrefs.GetInt("ffc46000", 1));
 
 			GetServerTime();
 
@@ -177,8 +176,7 @@ public static class Settings
 
 	public static void SetNotifyRequested()
 	{
-		// QualityHigh is used only as the value 1, meaning true.
-		PlayerPrefs.SetInt("ffc46100", QualityHigh);
+		PlayerPrefs.SetInt("ffc46100", 1);
 	}
 
 	public static void Save()

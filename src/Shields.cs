@@ -144,7 +144,7 @@ public class Shields : MonoBehaviour
 	{
 		get
 		{
-			return Avatars.IsUnlockOwned(30) ? 2 : 1;
+			return Avatars.IsUnlockOwned(Avatars.FairyIdx) ? 2 : 1;
 		}
 	}
 

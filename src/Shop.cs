@@ -76,7 +76,7 @@ public class Shop : MonoBehaviour, IStoreListener
 		case ShopItem.PackAnimal1:
 		case ShopItem.PackHero1:
 		case ShopItem.PackVillain1:
-			result = ((!IsInit() || UnityEngine.Application.isEditor) ? "-50%" : GetDiscount(GetPrice(item), GetPrice(2) * 8m));
+			result = ((!IsInit() || UnityEngine.Application.isEditor) ? "-50%" : GetDiscount(GetPrice(item), GetPrice(2) * PackCount));
 			break;
 		case ShopItem.Shield10:
 			result = string.Empty;
@@ -197,15 +197,15 @@ public class Shop : MonoBehaviour, IStoreListener
 		if (!IsInit())
 		{
 			ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
-			HashSet<ProductDefinition> hashSet = new HashSet<ProductDefinition>();
+			HashSet<ProductDefinition> avatarProducts = new HashSet<ProductDefinition>();
 			for (int i = 2; i < Avatars.GetTotal(); i++)
 			{
 				if (Avatars.IsPurchasable(i))
 				{
-					hashSet.Add(new ProductDefinition(GetPid(i), ProductType.NonConsumable));
+					avatarProducts.Add(new ProductDefinition(GetPid(i), ProductType.NonConsumable));
 				}
 			}
-			builder.AddProducts(hashSet);
+			builder.AddProducts(avatarProducts);
 			builder.AddProduct(GetPid(ShopItem.PackAnimal1), ProductType.NonConsumable);
 			builder.AddProduct(GetPid(ShopItem.PackHero1), ProductType.NonConsumable);
 			builder.AddProduct(GetPid(ShopItem.PackVillain1), ProductType.NonConsumable);

@@ -157,17 +157,16 @@ public static class SocialManager
 	/// </summary>
 	private static void FillAchievements()
 	{
-		System.Type typeFromHandle = typeof(GPGSIds);
-		System.Reflection.FieldInfo[] fields = typeFromHandle.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public);
+		System.Reflection.FieldInfo[] fields = typeof(GPGSIds).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public);
 		for (int i = 0; i < fields.Length; i++)
 		{
 			System.Reflection.FieldInfo fieldInfo = fields[i];
 			string name = fieldInfo.Name;
-			string text = (string)fieldInfo.GetValue(null);
-			if (name.StartsWith("achievement_") && !Achievements.ContainsKey(text))
+			string id = (string)fieldInfo.GetValue(null);
+			if (name.StartsWith(PrefixAchievement) && !Achievements.ContainsKey(id))
 			{
 				UnityEngine.SocialPlatforms.IAchievement achievement = UnityEngine.Social.CreateAchievement();
-				achievement.id = text;
+				achievement.id = id;
 				achievement.percentCompleted = 0.0;
 				Achievements[achievement.id] = achievement;
 			}
@@ -291,12 +290,12 @@ public static class SocialManager
 					UnityEngine.SocialPlatforms.IScore score = ulb.scores[0];
 					// Window start is clamped to rank 1. Example: rank 2 with 2 either side gives
 					// start 1; rank 10 gives start 8.
-					int num = ((score.rank - numEitherSide >= 1) ? (score.rank - numEitherSide) : 1);
+					int start = ((score.rank - numEitherSide >= 1) ? (score.rank - numEitherSide) : 1);
 					Crystal.LogWrap.LogFormat(Crystal.LogCat.Game, "{0}. {1} {2} ({3})", score.rank, score.formattedValue, UnityEngine.Social.localUser.userName, score.userID);
 					UnityEngine.SocialPlatforms.ILeaderboard clb = UnityEngine.Social.CreateLeaderboard();
 					clb.id = leaderboardID;
 					// Window size is numEitherSide*2+1, so 5 entries for 2 either side.
-					clb.range = new UnityEngine.SocialPlatforms.Range(num, numEitherSide * 2 + 1);
+					clb.range = new UnityEngine.SocialPlatforms.Range(start, numEitherSide * 2 + 1);
 					clb.LoadScores(delegate(bool csuccess)
 					{
 						if (csuccess)
@@ -325,12 +324,12 @@ public static class SocialManager
 	{
 		if (scores != null && scores.Length > 0)
 		{
-			string[] array = new string[scores.Length];
+			string[] userIds = new string[scores.Length];
 			for (int i = 0; i < scores.Length; i++)
 			{
-				array[i] = scores[i].userID;
+				userIds[i] = scores[i].userID;
 			}
-			UnityEngine.Social.LoadUsers(array, delegate(UnityEngine.SocialPlatforms.IUserProfile[] users)
+			UnityEngine.Social.LoadUsers(userIds, delegate(UnityEngine.SocialPlatforms.IUserProfile[] users)
 			{
 				// Names are paired by index, so the result is used only when exactly one profile
 				// came back for each score.
@@ -364,12 +363,12 @@ public static class SocialManager
 
 	private static bool IsComplete(string achievementID)
 	{
-		return Achievements.ContainsKey(achievementID) && Achievements[achievementID].percentCompleted >= 100.0;
+		return Achievements.ContainsKey(achievementID) && Achievements[achievementID].percentCompleted >= ProgressComplete;
 	}
 
 	private static bool IsIncomplete(string achievementID)
 	{
-		return Achievements.ContainsKey(achievementID) && Achievements[achievementID].percentCompleted < 100.0;
+		return Achievements.ContainsKey(achievementID) && Achievements[achievementID].percentCompleted < ProgressComplete;
 	}
 
 	/// <summary>
@@ -493,11 +492,11 @@ public static class SocialManager
 			// achievement; repeat reports are dropped once the achievement is complete.
 			if (e.LogicalLevelId >= 50)
 			{
-				ReportAchievement("ACHIEVEMENT_ID_CHALLENGE_50", 100.0, false);
+				ReportAchievement("ACHIEVEMENT_ID_CHALLENGE_50", ProgressComplete, false);
 			}
 			if (e.LogicalLevelId >= 250)
 			{
-				ReportAchievement("ACHIEVEMENT_ID_CHALLENGE_250", 100.0, false);
+				ReportAchievement("ACHIEVEMENT_ID_CHALLENGE_250", ProgressComplete, false);
 			}
 		}
 	}
@@ -506,11 +505,11 @@ public static class SocialManager
 	{
 		if (string.Equals(e.Source, ObstacleRsc.Crusher.ToString(), System.StringComparison.OrdinalIgnoreCase))
 		{
-			ReportAchievement("ACHIEVEMENT_ID_CRUSHER", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_CRUSHER", ProgressComplete, false);
 		}
 		else if (string.Equals(e.Source, ObstacleRsc.BigBall.ToString(), System.StringComparison.OrdinalIgnoreCase))
 		{
-			ReportAchievement("ACHIEVEMENT_ID_BIG_BALL", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_BIG_BALL", ProgressComplete, false);
 		}
 	}
 
@@ -522,23 +521,23 @@ public static class SocialManager
 			// below.
 			if (e.Score == 10)
 			{
-				ReportAchievement("ACHIEVEMENT_ID_SCORE_EXACT_10", 100.0, false);
+				ReportAchievement("ACHIEVEMENT_ID_SCORE_EXACT_10", ProgressComplete, false);
 			}
 			else if (e.Score == 100)
 			{
-				ReportAchievement("ACHIEVEMENT_ID_SCORE_EXACT_100", 100.0, false);
+				ReportAchievement("ACHIEVEMENT_ID_SCORE_EXACT_100", ProgressComplete, false);
 			}
 			if (e.Score >= 25)
 			{
-				ReportAchievement("ACHIEVEMENT_ID_SCORE_25", 100.0, false);
+				ReportAchievement("ACHIEVEMENT_ID_SCORE_25", ProgressComplete, false);
 			}
 			if (e.Score >= 100)
 			{
-				ReportAchievement("ACHIEVEMENT_ID_SCORE_100", 100.0, false);
+				ReportAchievement("ACHIEVEMENT_ID_SCORE_100", ProgressComplete, false);
 			}
 			if (e.Score >= 200)
 			{
-				ReportAchievement("ACHIEVEMENT_ID_SCORE_200", 100.0, false);
+				ReportAchievement("ACHIEVEMENT_ID_SCORE_200", ProgressComplete, false);
 			}
 		}
 	}
@@ -551,40 +550,40 @@ public static class SocialManager
 		}
 		if (Stats.TotalRun >= 1000)
 		{
-			ReportAchievement("ACHIEVEMENT_ID_RUNS_1K", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_RUNS_1K", ProgressComplete, false);
 		}
 		if (Stats.TotalRun >= 5000)
 		{
-			ReportAchievement("ACHIEVEMENT_ID_RUNS_5K", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_RUNS_5K", ProgressComplete, false);
 		}
 		if (Stats.TotalRun >= 10000)
 		{
-			ReportAchievement("ACHIEVEMENT_ID_RUNS_10K", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_RUNS_10K", ProgressComplete, false);
 		}
 		if (Stats.TotalVictory >= 10)
 		{
-			ReportAchievement("ACHIEVEMENT_ID_VICTORIES_10", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_VICTORIES_10", ProgressComplete, false);
 		}
 		if (Stats.TotalVictory >= 100)
 		{
-			ReportAchievement("ACHIEVEMENT_ID_VICTORIES_100", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_VICTORIES_100", ProgressComplete, false);
 		}
 		if (Stats.TotalVictory >= 1000)
 		{
-			ReportAchievement("ACHIEVEMENT_ID_VICTORIES_1K", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_VICTORIES_1K", ProgressComplete, false);
 		}
 		// TotalTime is a float compared to its thresholds in the same units Stats stores.
 		if (Stats.TotalTime >= 1000f)
 		{
-			ReportAchievement("ACHIEVEMENT_ID_TIME_1K", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_TIME_1K", ProgressComplete, false);
 		}
 		if (Stats.TotalTime >= 5000f)
 		{
-			ReportAchievement("ACHIEVEMENT_ID_TIME_5K", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_TIME_5K", ProgressComplete, false);
 		}
 		if (Stats.TotalTime >= 10000f)
 		{
-			ReportAchievement("ACHIEVEMENT_ID_TIME_10K", 100.0, false);
+			ReportAchievement("ACHIEVEMENT_ID_TIME_10K", ProgressComplete, false);
 		}
 	}
 }

@@ -11,6 +11,6 @@ public class SpinCycleTrigger : Trigger
 
         IncrementTrigger();
 
-        SocialManager.ReportAchievement("YOUR_ACHIEVEMENT_ID_CAT_GOAT_GIF_MAKER", 100d, false);
+        SocialManager.ReportAchievement("YOUR_ACHIEVEMENT_ID_CAT_GOAT_GIF_MAKER", SocialManager.ProgressComplete, false);
     }    
 }

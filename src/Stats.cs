@@ -245,7 +245,7 @@ public class Stats : MonoBehaviour
 		{
 			TotalQuest++;
 			PlayerPrefs.SetString(KeyGame.StatQuest, Crypto.EncryptInt32(TotalQuest));
-			SocialManager.ReportAchievement(KeyGPGS.AchQuest1, 100);
+			SocialManager.ReportAchievement(KeyGPGS.AchQuest1, SocialManager.ProgressComplete);
 			// Progress is count / 10, so 4 quests give 0.4.
 			SocialManager.ReportAchievement(KeyGPGS.AchQuest2, TotalQuest / 10d, true);
 		}
@@ -258,7 +258,7 @@ public class Stats : MonoBehaviour
 		{
 			TotalVideoAd++;
 			PlayerPrefs.SetString(KeyGame.StatVideoAd, Crypto.EncryptInt32(TotalVideoAd));
-			SocialManager.ReportAchievement(KeyGPGS.AchVideoAd1, 100);
+			SocialManager.ReportAchievement(KeyGPGS.AchVideoAd1, SocialManager.ProgressComplete);
 			SocialManager.ReportAchievement(KeyGPGS.AchVideoAd2, TotalVideoAd / 10d, true);
 		}
 

@@ -78,7 +78,7 @@ public class TrampolineTrigger : ReviveTrigger
         // Once a ragdolled player has damped Impulse to MinImpulse or less, the trampoline stops
         // responding until revive. Starting from 250, this happens after four ragdoll bounces:
         // 187.5, 140.6, 105.5, 79.1.
-        if(IsConsumed || c.gameObject.layer != 10 || Time.time <= LastCollision + MutexTime || Impulse <= MinImpulse)
+        if(IsConsumed || c.gameObject.layer != Layers.Player || Time.time <= LastCollision + MutexTime || Impulse <= MinImpulse)
         {
             return; //pass through
         }

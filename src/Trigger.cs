@@ -23,8 +23,8 @@ public class Trigger : MonoBehaviour
     
     protected virtual void Awake()
     {
-        // Every trigger is forced onto layer 11, whatever layer the scene gives it.
-        gameObject.layer = 11;
+        // Every trigger is forced onto the Trigger layer, whatever layer the scene gives it.
+        gameObject.layer = Layers.Trigger;
     }
 
     private void OnTriggerEnter(Collider c)

@@ -79,7 +79,7 @@ public class WinPrize : Incentive
 	{
 		// Always show until the unlock is owned or enough coins are held
 		// Otherwise show with 25% chance
-		return !Avatars.IsUnlockOwned(1) ||
+		return !Avatars.IsUnlockOwned(Avatars.OopsGirlIdx) ||
 		       Coins.Total >= CoinsReq ||
 		       Random.Range(0f, 1f) < 0.25f;
 	}
