@@ -102,14 +102,14 @@ public class AvatarPanel : XInputMono {
 			Vector3 lastWpos = MainCam.ScreenToWorldPoint(new Vector3(lastPxl.x, lastPxl.y, CamToSpawnDist));
 			// World z difference between this frame's touch point and the last one, in the plane
 			// of the spawn point.
-			float zigzag = currWpos.z - lastWpos.z;
-			DragVels.Add(zigzag / Time.deltaTime);
+			float deltaZ = currWpos.z - lastWpos.z;
+			DragVels.Add(deltaZ / Time.deltaTime);
 			if (DragVels.Count > VelHistory) {
 				DragVels.RemoveAt(0);
 			}
 			DragVel = DragVels.Sum() / DragVels.Count;
 			// Moving the parent moves every puppet and magnet together.
-			DragMaster.transform.position += new Vector3(0, 0, zigzag);
+			DragMaster.transform.position += new Vector3(0, 0, deltaZ);
 			// The target follows the finger so the snap branch does nothing while dragging.
 			DragTarget = DragMaster.transform.position;
 			DragOn = true;
@@ -144,9 +144,9 @@ public class AvatarPanel : XInputMono {
 	/// </summary>
 	private float FindTarget(float pos, float gap, float vel) {
 		float target = Util.RoundTo(pos, gap);
-		const float BigZag = 3;
+		const float MaxFlingSlots = 3;
 		float lastVel = vel * 0.3f;
-		lastVel = lastVel > BigZag ? BigZag : lastVel < -BigZag ? -BigZag : Mathf.Round(lastVel);
+		lastVel = lastVel > MaxFlingSlots ? MaxFlingSlots : lastVel < -MaxFlingSlots ? -MaxFlingSlots : Mathf.Round(lastVel);
 		target += gap * lastVel;
 		return target;
 	}
@@ -180,7 +180,7 @@ public class AvatarPanel : XInputMono {
 	private AvatarPuppet LoadPuppet(int idx, float zPos) {
 		AvatarDef def = Avatars.GetDefinition(idx);
 		GameObject puppetRsc = Avatars.GetRscModel(idx);
-		GameObject avatar = Instantiate(puppetRsc) as GameObject;
+		GameObject avatar = Instantiate(puppetRsc);
 		Animator anim = avatar.GetComponent<Animator>();
 		avatar.transform.position = PlrSpawn.position + new Vector3(0, 0, zPos);
 		avatar.transform.rotation = PlrSpawn.rotation;
@@ -189,7 +189,7 @@ public class AvatarPanel : XInputMono {
 		anim.cullingMode = AnimatorCullingMode.AlwaysAnimate;
 		avatar.AddComponent<PlayerShield>();
 		avatar.AddComponent<PlayerDrag>();
-		GameObject magnet = Instantiate(PfbMagnet) as GameObject;
+		GameObject magnet = Instantiate(PfbMagnet);
 		magnet.transform.position += new Vector3(0, 0, zPos);
 		magnet.transform.SetParent(DragMaster.transform);
 		return new AvatarPuppet(idx, avatar, magnet);
@@ -222,12 +222,12 @@ public class AvatarPanel : XInputMono {
 		// Bring on new partners
 		if (lastIdx != -1) {
 			// Middle slot of the list; for seven puppets this is 3.
-			int wrapper = (Puppets.Count - 1) / 2;
+			int midIdx = (Puppets.Count - 1) / 2;
 			// How many slots the new selection is off the middle; the ring is rotated that far to
 			// re-center it.
-			int rebijTimes = Puppets.IndexOf(puppet) - wrapper;
-			if (rebijTimes > 0) {
-				for (int i = 0; i < rebijTimes; i++) {
+			int shiftCount = Puppets.IndexOf(puppet) - midIdx;
+			if (shiftCount > 0) {
+				for (int i = 0; i < shiftCount; i++) {
 					Puppets[0].Destroy();
 					Puppets.RemoveAt(0);
 					AvatarPuppet lastPuppet = Puppets[Puppets.Count - 1];
@@ -237,8 +237,8 @@ public class AvatarPanel : XInputMono {
 				}
 			}
 			else {
-				if (rebijTimes < 0) {
-					for (int i = 0; i > rebijTimes; i--) {
+				if (shiftCount < 0) {
+					for (int i = 0; i > shiftCount; i--) {
 						Puppets[Puppets.Count - 1].Destroy();
 						Puppets.RemoveAt(Puppets.Count - 1);
 						AvatarPuppet firstPuppet = Puppets[0];

@@ -96,24 +96,24 @@ public static class Avatars {
 			LogWrap.LogErrorFormat("Number of requested adjacent indices is invalid ({0} from list size {1}). Returning current index only.", numAdj, Rscs.Length);
 			return new int[]{Idx};
 		}
-		int[] array = new int[numAdj * 2 + 1];
+		int[] indices = new int[numAdj * 2 + 1];
 		int startIdx = Idx - numAdj;
 		if (startIdx < 0) {
 			// Wraps a negative start to the end of the list. Example: Idx 1 with 3 neighbours
 			// starts at Length - 2.
 			startIdx = Rscs.Length + startIdx;
 		}
-		for (int i = 0; i < array.Length; i++) {
+		for (int i = 0; i < indices.Length; i++) {
 			if (IsValidIdx(startIdx)) {
-				array[i] = startIdx;
+				indices[i] = startIdx;
 			}
 			else {
 				// Past the end the walk restarts at 0, giving a wrap-around ring.
-				array[i] = startIdx = 0;
+				indices[i] = startIdx = 0;
 			}
 			startIdx++;
 		}
-		return array;
+		return indices;
 	}
 
 	// Validators
@@ -179,11 +179,11 @@ public static class Avatars {
 		UnlocksOwned = uOwn;
 	}
 	private static void DebugUnlocks() {
-		char[] array = new char[Unlocks.Count];
+		char[] bits = new char[Unlocks.Count];
 		for (int i = 0; i < Unlocks.Count; i++) {
-			array[i] = Unlocks.Get(i) ? '1' : '0';
+			bits[i] = Unlocks.Get(i) ? '1' : '0';
 		}
-		LogWrap.LogFormat(LogCat.Game, "Unlock size = {0}\n{1}", Unlocks.Count, new string(array));
+		LogWrap.LogFormat(LogCat.Game, "Unlock size = {0}\n{1}", Unlocks.Count, new string(bits));
 	}
 
 	public static int GetTotal() {

@@ -62,7 +62,7 @@ public class CreditsMenu : BackMenu
 		btn.onClick.AddListener(delegate { OpenLink(link); });
 
 		LayoutElement le = go.GetComponent<LayoutElement>();
-		le.preferredWidth = (float)width;
+		le.preferredWidth = width;
 	}
 
 	private void OpenLink(string link)

@@ -59,8 +59,8 @@ public class DamageTrigger : ReviveTrigger
 
     private string GetSource()
     {
-        Obstacle Comp = GetComponent<Obstacle>();
-        return Comp == null ? ChunkRsc.Background.ToString().ToLower() : Comp.GetRscType().ToString().ToLower();
+        Obstacle obstacle = GetComponent<Obstacle>();
+        return obstacle == null ? ChunkRsc.Background.ToString().ToLower() : obstacle.GetRscType().ToString().ToLower();
     }
 
     private void SpawnBurstVfx<T>(T col, GameObject prefab, Vector3 center, ParticleSystemShapeType shapeType, Vector3 box, float radius) where T:Collider

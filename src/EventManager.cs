@@ -59,9 +59,6 @@ public static class EventManager
 	public static event GenericAction OnCompete; // game has been completed
 	public static event GenericAction OnCredits; // display the end-game credits
 	public static event GenericAction OnDragStop; // ignore/stop-responding to drag events
-	/// <summary>
-	/// OnFanout carries no comment, and FireFanout is its only use here.
-	/// </summary>
 	public static event GenericAction OnFanout;
 	public static event GenericAction OnGame; // game begins to play
 	public static event GenericAction OnGameOver; // fire just prior to game over screen shown
@@ -76,9 +73,6 @@ public static class EventManager
 	public static event GenericAction OnPlay; // commence the game
 	public static event GenericAction OnPostPlay; // just finished playing
 	public static event GenericAction OnQuit; // player quit
-	/// <summary>
-	/// OnRecord carries no comment, and FireRecord is its only use here.
-	/// </summary>
 	public static event GenericAction OnRecord;
 	public static event GenericAction OnRestart; // reset everything for a fresh game
 	public static event GenericAction OnReviveOffer; // signal an offer for reviving the player

@@ -42,7 +42,7 @@ public class FoeManager : MonoBehaviour {
 				if(elapsed >= IdleLimit) {
 					elapsed = 0f;
 					GameObject foePrefab = Crystal.Util.LoadResourceGO(ResourceNames.Get(PropRsc.Foe));
-					FoeObj = Instantiate(foePrefab) as GameObject;
+					FoeObj = Instantiate(foePrefab);
 					FoeObj.transform.SetParent(this.transform, true);
 					Crystal.LogWrap.LogFormat(Crystal.LogCat.Game, "Player has not moved forwards for {0}s - a foe was spawned", IdleLimit);
 				}

@@ -28,7 +28,6 @@ public class KnockoutCamera : GenericCamera {
 	private Rigidbody PlayerRbody;
 	private bool Skipped;
 	private CaptureAnim CapAnim;
-	static Converter<GameObject, string> tn;
 
 	protected override void Awake () {
 		base.Awake();

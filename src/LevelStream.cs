@@ -90,7 +90,7 @@ public class LevelStream : MonoBehaviour {
 		GameObject chunkPrefab = Crystal.Util.LoadResourceGO(ResourceNames.Get(rsc));
 		// Each chunk is placed at the previous chunk's endpoint, then the endpoint moves to the
 		// new chunk's own endpoint.
-		GameObject chunk = Instantiate(chunkPrefab, Endpoint.transform.position, Endpoint.transform.rotation) as GameObject;
+		GameObject chunk = Instantiate(chunkPrefab, Endpoint.transform.position, Endpoint.transform.rotation);
 		chunk.transform.SetParent(transform);
 		Chunks.Add(chunk);
 		// Update the endpoint

@@ -17,7 +17,7 @@ public class LocNum : MonoBehaviour
     {
         Crystal.LogWrap log = new Crystal.LogWrap (Crystal.LogCat.Crystal);
 
-        int num = 1000000;
+        int sample = 1000000;
         List<CultureInfo> lstCulture = new List<CultureInfo> (CultureInfo.GetCultures (CultureTypes.SpecificCultures));
 
         // Case-insensitive sort by display name so the log reads alphabetically.
@@ -31,7 +31,7 @@ public class LocNum : MonoBehaviour
             NumberFormatInfo ni = dotnetCulture.NumberFormat;
 
             // Example for en-US with 1000000 and "n": "1,000,000.00".
-            log.AppendLineFormat ("Group separator is {0} decimal separator is {1} for {2}, e.g. {3}", ni.NumberGroupSeparator, ni.NumberDecimalSeparator, dotnetCulture.DisplayName, num.ToString ("n", dotnetCulture));
+            log.AppendLineFormat ("Group separator is {0} decimal separator is {1} for {2}, e.g. {3}", ni.NumberGroupSeparator, ni.NumberDecimalSeparator, dotnetCulture.DisplayName, sample.ToString ("n", dotnetCulture));
 	    }
 
         log.Output ();

@@ -94,9 +94,8 @@ public class MatchingMenu : Photon.PunBehaviour {
         RoomOps = new RoomOptions();
         string[] lobbyProps = { AnteKey };
         RoomOps.CustomRoomPropertiesForLobby = lobbyProps;
-        RoomOptions roomOps = RoomOps;
         Hashtable customProps = new Hashtable() { { AnteKey, anteId } };
-        roomOps.CustomRoomProperties = customProps;
+        RoomOps.CustomRoomProperties = customProps;
         // Two-player rooms; the same limit is passed as the join filter.
         RoomOps.MaxPlayers = 2;
     }
@@ -115,7 +114,7 @@ public class MatchingMenu : Photon.PunBehaviour {
     private void JoinRoom(int anteId) {
         UpdateRoomOptions(anteId);
         // Matches only rooms with exactly this ante id and a player limit of 2.
-        PhotonNetwork.JoinRandomRoom(RoomOps.CustomRoomProperties, (byte) RoomOps.MaxPlayers);
+        PhotonNetwork.JoinRandomRoom(RoomOps.CustomRoomProperties, RoomOps.MaxPlayers);
     }
 
     private void CreateRoom(int anteId) {

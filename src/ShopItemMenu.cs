@@ -134,7 +134,7 @@ public class ShopItemMenu : MonoBehaviour
         ImgBuy.sprite = newIcon;
         ImgBuy.enabled = true;
         ImgBuy.raycastTarget = true;
-        var cat = ImgBuy.gameObject.AddComponent<Selectable>();
-        cat.transition = Selectable.Transition.None;
+        var selectable = ImgBuy.gameObject.AddComponent<Selectable>();
+        selectable.transition = Selectable.Transition.None;
     }
 }

@@ -38,7 +38,7 @@ public class WhatsNewMenu : MonoBehaviour
     private static int GetPlayedVersion()
     {
         return PlayerPrefs.HasKey(KeyPlayedVersion) ?
-            (int)Crystal.Crypto.DecryptInt32(PlayerPrefs.GetString(KeyPlayedVersion)) : 0;
+            Crystal.Crypto.DecryptInt32(PlayerPrefs.GetString(KeyPlayedVersion)) : 0;
     }
 
     private static void SetPlayedVersion(int version)
